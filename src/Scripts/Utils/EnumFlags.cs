@@ -1,0 +1,7 @@
+#pragma warning disable 414
+using UnityEngine;
+
+public class EnumFlagsAttribute : PropertyAttribute
+{
+}
+#pragma warning restore 414
