@@ -56,6 +56,11 @@ public class AdsChest : MonoBehaviour
             .AppendInterval(updateTime).SetLoops(-1);
     }
 
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        adsPanel.Show();
+    }
+
     [Messenger.Handler(Events.OnAdsShowed)]
     public void OnAdsShown()
     {

@@ -26,7 +26,7 @@ public class GeneratorManager : MonoBehaviour
 
     void Start()
     {
-        Toast.Show(Singleton<LocalizationService>.Instance.GetTextByKey("text_level") + " " + levelNumber);
+        Toast.Show(ISSingleton<LocalizationService>.Instance.GetTextByKey("text_level") + " " + levelNumber);
         startTime = DateTime.Now;
     }
 

@@ -15,9 +15,9 @@ public class HomeManager : MonoBehaviour
     }
     void Start()
     {
-        Singleton<SoundManager>.Instance.globalMusicVolume = GameManager.Data.settings.music;
-        Singleton<SoundManager>.Instance.globalSoundsVolume = GameManager.Data.settings.sound;
+        ISSingleton<SoundManager>.Instance.globalMusicVolume = GameManager.Data.settings.music;
+        ISSingleton<SoundManager>.Instance.globalSoundsVolume = GameManager.Data.settings.sound;
         CameraFollow.sceneInstance.SetPosition(spawnPoint.position);
-        Toast.Show(Singleton<LocalizationService>.Instance.GetTextByKey(greetingTextKey));
+        Toast.Show(ISSingleton<LocalizationService>.Instance.GetTextByKey(greetingTextKey));
     }
 }

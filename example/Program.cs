@@ -1,0 +1,145 @@
+// The host's part: builds the Home and Generator scenes as their scene files hold them, loads the one named on the
+// command line, runs frames, and prints what the screen shows: each toast, and the generated map as text.
+using System;
+using System.Linq;
+using CreativeSpore.SuperTilemapEditor;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+static class Program
+{
+    const int Ground = 1, Background = 2, Wires = 3, Lamp = 4;
+
+    static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.SetParent(parent);
+        return go.AddComponent<T>();
+    }
+
+    static void BuildToast()
+    {
+        Text text = Add<Text>("Toast");
+        text.gameObject.AddComponent<Toast>().Set("text", text).gameObject.SetActive(true);
+    }
+
+    static void BuildHome()
+    {
+        HomeManager home = Add<HomeManager>("HomeManager");
+        home.spawnPoint = new GameObject("SpawnPoint").transform;
+        home.spawnPoint.position = new Vector3(3, 1);
+        Add<CameraFollow>("Camera").gameObject.SetActive(true);
+        BuildToast();
+        home.gameObject.SetActive(true);
+    }
+
+    // A pattern group: a Condition layer (ground under, air above) and what it draws on the cell above.
+    static TilemapGroup Pattern(Transform prefabs, string name)
+    {
+        TilemapGroup group = Add<TilemapGroup>(name, prefabs);
+        group.gameObject.SetActive(true);
+        STETilemap condition = Add<STETilemap>("Condition", group.transform);
+        condition.SetTileData(0, 0, new TileData { brushId = Ground }.BuildData());
+        condition.SetTileData(0, 1, 0xFFFFFFFF);
+        Add<STETilemap>("Environment", group.transform).SetTileData(0, 0, 0xFFFFFFFF);
+        return group;
+    }
+
+    static void BuildGenerator(int seed)
+    {
+        GeneratorManager manager = Add<GeneratorManager>("GeneratorManager");
+        TilemapGenerator generator = Add<TilemapGenerator>("Map");
+        generator.gameObject.AddComponent<TilemapGroup>();
+        generator.gameObject.AddComponent<PatternGenerator>();
+        foreach (string layer in new[] { "Background", "Environment", "Wires", "Ground" })
+        {
+            Add<STETilemap>(layer, generator.transform).gameObject.SetActive(true);
+        }
+        generator.Set("useSeed", true).Set("seed", seed).Set("groundId", Ground).Set("backgroundId", Background).Set("wiresId", Wires);
+
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        TilemapGroup lamp = Pattern(prefabs.transform, "Lamp");
+        lamp.FindTilemapByName("Environment").SetTileData(0, 1, new TileData { brushId = Lamp }.BuildData());
+        TilemapGroup coinSpot = Pattern(prefabs.transform, "CoinSpot");
+        GameObject coin = new GameObject("Coin");
+        coin.transform.SetParent(coinSpot.transform);
+        coin.transform.localPosition = new Vector3(0.5f, 1.5f);
+        coin.AddComponent<SpriteRenderer>().sharedMaterial = new Material(null);
+        coin.AddComponent<BoxCollider2D>().isTrigger = true;
+        coin.AddComponent<Coin>();
+        generator.chunkEnvironment = new[] { new ChunkPattern { chunkTypes = (ChunkType)7, propability = 0.3f, patterns = new[] { lamp } } };
+        generator.mapCoins = new[] { new ChunkPattern { propability = 0.2f, patterns = new[] { coinSpot } } };
+
+        manager.generatorPresets = new GeneratorPresets
+        {
+            generator = generator,
+            presets = new[]
+            {
+                new GeneratorPresets.Preset { chunkCount = 3, chunkWidth = 10, chunkHeight = 8 },
+                new GeneratorPresets.Preset { chunkCount = 5, chunkWidth = 12, chunkHeight = 10 },
+                new GeneratorPresets.Preset { chunkCount = 8, chunkWidth = 14, chunkHeight = 10 },
+            }
+        };
+        BuildToast();
+        manager.gameObject.SetActive(true);
+        generator.gameObject.SetActive(true);
+
+        Rigidbody2D player = Add<Rigidbody2D>("Player");
+        player.gameObject.AddComponent<PlayerHealth>();
+        player.transform.position = new Vector3(generator.chunkWidth / 2 + 0.5f, generator.chunkHeight / 2 + 0.5f);
+        player.gameObject.SetActive(true);
+    }
+
+    static void PrintMap()
+    {
+        TilemapGroup map = UnityEngine.Object.FindObjectOfType<TilemapGroup>();
+        STETilemap ground = map.FindTilemapByName("Ground");
+        var coins = UnityEngine.Object.FindObjectsOfType<Coin>().Select(c => (Mathf.FloorToInt(c.transform.position.x), Mathf.FloorToInt(c.transform.position.y))).ToList();
+        for (int y = ground.MaxGridY; y >= ground.MinGridY; y--)
+        {
+            char[] row = new char[ground.MaxGridX - ground.MinGridX + 1];
+            for (int x = ground.MinGridX; x <= ground.MaxGridX; x++)
+            {
+                Func<string, bool> set = layer => map.FindTilemapByName(layer).GetTileData(x, y) != 0xFFFFFFFF;
+                row[x - ground.MinGridX] = coins.Contains((x, y)) ? 'o' : set("Environment") ? 'E' : set("Wires") ? '+' : set("Ground") ? '#' : set("Background") ? '.' : ' ';
+            }
+            Console.WriteLine(new string(row));
+        }
+    }
+
+    static int Main(string[] args)
+    {
+        if (args.Length == 0 || (args[0] != "Home" && args[0] != "Generator") || (args[0] == "Generator" && args.Length < 4))
+        {
+            Console.Error.WriteLine("usage: Home | Generator <level> <complexity> <seed>");
+            return 2;
+        }
+        Engine.RegisterScene("Home", BuildHome);
+        Engine.RegisterScene("Generator", () => BuildGenerator(int.Parse(args[3])));
+        if (args[0] == "Generator")
+        {
+            Mail.AddPackage("Generator", "LevelNumber", int.Parse(args[1]));
+            Mail.AddPackage("Generator", "Complexity", int.Parse(args[2]));
+        }
+        SceneManager.LoadScene(args[0]);
+
+        string shown = null;
+        for (int frame = 0; frame < 60; frame++)
+        {
+            Engine.Step(1 / 60f);
+            Text toast = UnityEngine.Object.FindObjectOfType<Toast>().GetComponent<Text>();
+            if (toast.enabled && toast.text != shown)
+            {
+                Console.WriteLine("Toast: " + (shown = toast.text));
+            }
+        }
+        if (args[0] == "Generator")
+        {
+            PrintMap();
+        }
+        return 0;
+    }
+}

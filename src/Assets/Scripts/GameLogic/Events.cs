@@ -1,0 +1,10 @@
+public enum Events
+{
+    OnAdsShowed,
+    OnPlayerDied,
+    OnLevelEnded,
+    OnCoinCollected,
+    OnEnemyDied,
+    OnUIUpdated,
+    OnSettingsUpdated
+}

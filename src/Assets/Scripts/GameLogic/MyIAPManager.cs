@@ -1,0 +1,3 @@
+public class MyIAPManager : ISSingleton<MyIAPManager>
+{
+}

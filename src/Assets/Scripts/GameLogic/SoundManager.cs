@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SoundManager : ISSingleton<SoundManager>
+{
+    private readonly Dictionary<AudioType, AudioSource> sources = new Dictionary<AudioType, AudioSource>();
+
+    public float globalMusicVolume
+    {
+        get { return GetSource(AudioType.Music).volume; }
+        set { GetSource(AudioType.Music).volume = value; }
+    }
+
+    public float globalSoundsVolume
+    {
+        get { return GetSource(AudioType.Sound).volume; }
+        set { GetSource(AudioType.Sound).volume = value; }
+    }
+
+    public void PauseAll(AudioType type)
+    {
+        GetSource(type).Pause();
+    }
+
+    public void ResumeAll(AudioType type)
+    {
+        GetSource(type).UnPause();
+    }
+
+    private AudioSource GetSource(AudioType type)
+    {
+        if (!sources.ContainsKey(type))
+            sources[type] = gameObject.AddComponent<AudioSource>();
+        return sources[type];
+    }
+}

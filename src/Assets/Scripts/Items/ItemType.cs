@@ -1,0 +1,7 @@
+public enum ItemType
+{
+    Shield,
+    Throwable,
+    Mine,
+    Bomb
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DistortionSettings
+{
+    public float aberrationIntensity;
+    public float vignetteIntensity;
+}
