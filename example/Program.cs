@@ -47,6 +47,9 @@ static class Program
         return group;
     }
 
+    static GeneratorPresets.Preset Preset(int chunks, int width, int height) =>
+        new GeneratorPresets.Preset { chunkCount = chunks, chunkWidth = width, chunkHeight = height };
+
     static void BuildGenerator(int seed)
     {
         GeneratorManager manager = Add<GeneratorManager>("GeneratorManager");
@@ -73,16 +76,7 @@ static class Program
         generator.chunkEnvironment = new[] { new ChunkPattern { chunkTypes = (ChunkType)7, propability = 0.3f, patterns = new[] { lamp } } };
         generator.mapCoins = new[] { new ChunkPattern { propability = 0.2f, patterns = new[] { coinSpot } } };
 
-        manager.generatorPresets = new GeneratorPresets
-        {
-            generator = generator,
-            presets = new[]
-            {
-                new GeneratorPresets.Preset { chunkCount = 3, chunkWidth = 10, chunkHeight = 8 },
-                new GeneratorPresets.Preset { chunkCount = 5, chunkWidth = 12, chunkHeight = 10 },
-                new GeneratorPresets.Preset { chunkCount = 8, chunkWidth = 14, chunkHeight = 10 },
-            }
-        };
+        manager.generatorPresets = new GeneratorPresets { generator = generator, presets = new[] { Preset(3, 10, 8), Preset(5, 12, 10), Preset(8, 14, 10) } };
         BuildToast();
         manager.gameObject.SetActive(true);
         generator.gameObject.SetActive(true);

@@ -10,16 +10,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal class Call
-        {
-            public MonoBehaviour target;
-            public string name;
-            public float time;
-            public Call(MonoBehaviour target, string name, float time) { this.target = target; this.name = name; this.time = time; }
-        }
-
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Call> invokes = new List<Call>();
+        internal static readonly List<(MonoBehaviour target, string name, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -67,7 +59,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += deltaTime;
             Time.frameCount++;
 
             foreach (Behaviour b in Running())
@@ -98,7 +89,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Call call in invokes.Where(c => c.time <= Time.time).OrderBy(c => c.time).ToList())
+            foreach (var call in invokes.Where(c => c.time <= Time.time).OrderBy(c => c.time).ToList())
             {
                 invokes.Remove(call);
                 if (!call.target.IsDead)
@@ -126,9 +117,8 @@ namespace UnityEngine
             destroys.Clear();
             touching.Clear();
             activeScene = "";
-            Time.time = Time.unscaledTime = 0;
+            Time.time = 0;
             Time.timeScale = 1;
-            Physics2D.queriesStartInColliders = Physics2D.queriesHitTriggers = true;
         }
 
         internal static IEnumerable<GameObject> Live() => objects.Where(go => !go.destroyed).ToList();
@@ -393,7 +383,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1;

@@ -153,8 +153,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Quaternion localRotation;
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
@@ -265,9 +263,8 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) => coroutines.RemoveAll(c => c.methodName == methodName);
-        public void StopAllCoroutines() => coroutines.Clear();
 
-        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Call(this, methodName, Time.time + time));
+        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
         public void CancelInvoke() => Engine.invokes.RemoveAll(c => c.target == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(c => c.target == this && c.name == methodName);
     }

@@ -113,8 +113,10 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
+        void Awake() => isPlaying = playOnAwake;
     }
 
     public class AnimationClip : Object
