@@ -31,9 +31,7 @@ namespace DG.Tweening
             Goto(time, end);
             time = end;
             if (killed || time < Duration)
-            {
                 return killed;
-            }
             time = 0;
             return ++loop == loops;
         }
@@ -57,9 +55,7 @@ namespace DG.Tweening
                 return;
             }
             if (start <= 0)
-            {
                 from = get();
-            }
             float k = duration > 0 ? t / duration : 1;
             set(Vector3.Lerp(from, to, ease == Ease.InOutQuad ? (k < 0.5f ? 2 * k * k : 1 - 2 * (1 - k) * (1 - k)) : k));
         }
@@ -97,9 +93,7 @@ namespace DG.Tweening
             foreach (var (at, part, callback) in parts)
             {
                 if (killed || from > at + (part?.Duration ?? 0) || (to < at || to == from) && !(to == duration && at == duration))
-                {
                     continue;
-                }
                 callback?.Invoke();
                 part?.Goto(Mathf.Max(from - at, 0), Mathf.Min(to - at, part.Duration));
                 killed |= part?.killed == true;
@@ -145,13 +139,9 @@ namespace DG.Tweening
         public static void Kill(this Tween t, bool complete = false)
         {
             if (t != null && complete && !t.killed)
-            {
                 t.Goto(t.time, t.Duration);
-            }
             if (t != null)
-            {
                 t.killed = true;
-            }
         }
     }
 }
@@ -183,9 +173,7 @@ namespace DG.Tweening.Core
             foreach (Tween tween in tweens.ToArray())
             {
                 if (tween.killed || tween.Update(Time.deltaTime))
-                {
                     tweens.Remove(tween);
-                }
             }
         }
 

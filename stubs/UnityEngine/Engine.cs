@@ -34,13 +34,9 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(c.GetType()).Where(f => f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField)))))
             {
                 if (f.FieldType.IsArray)
-                {
                     f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                }
                 else if (f.FieldType.IsSerializable && !f.FieldType.IsSubclassOf(typeof(Delegate)) && f.FieldType != typeof(string))
-                {
                     f.SetValue(c, Activator.CreateInstance(f.FieldType));
-                }
             }
         }
 
@@ -49,9 +45,7 @@ namespace UnityEngine
         public static void Run(float seconds, float deltaTime = 0.02f)
         {
             for (float t = 0; t < seconds - 1e-4f; t += deltaTime)
-            {
                 Step(deltaTime);
-            }
         }
 
         public static void Step(float deltaTime = 0.02f)
@@ -73,9 +67,7 @@ namespace UnityEngine
             foreach (Rigidbody2D body in Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody2D>()).ToList())
             {
                 if (!body.isKinematic)
-                {
                     body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-                }
             }
             Triggers();
             Broadcast("Update");
@@ -84,18 +76,14 @@ namespace UnityEngine
                 foreach (Coroutine c in b.coroutines.ToList())
                 {
                     if (!b.IsDead && b.coroutines.Contains(c) && Time.time >= c.waitUntil && c.lastFrame != Time.frameCount)
-                    {
                         Advance(b, c);
-                    }
                 }
             }
             foreach (var call in invokes.Where(c => c.time <= Time.time).OrderBy(c => c.time).ToList())
             {
                 invokes.Remove(call);
                 if (!call.target.IsDead)
-                {
                     Send(call.target, call.name);
-                }
             }
             Broadcast("LateUpdate");
             Broadcast("OnRenderImage", new RenderTexture(), new RenderTexture());
@@ -110,9 +98,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects.ToList())
-            {
                 DestroyNow(go);
-            }
             invokes.Clear();
             destroys.Clear();
             touching.Clear();
@@ -131,9 +117,7 @@ namespace UnityEngine
             foreach (Behaviour b in Running())
             {
                 if (b.started && b.isActiveAndEnabled && !b.IsDead)
-                {
                     Send(b, message, args);
-                }
             }
         }
 
@@ -142,9 +126,7 @@ namespace UnityEngine
             if (!methods.TryGetValue((type, name), out MethodInfo method))
             {
                 for (Type t = type; t != null && method == null; t = t.BaseType)
-                {
                     method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                }
                 methods[(type, name)] = method;
             }
             return method;
@@ -154,9 +136,7 @@ namespace UnityEngine
         {
             MethodInfo method = FindMethod(c.GetType(), message);
             if (method == null)
-            {
                 return;
-            }
             try
             {
                 method.Invoke(c, method.GetParameters().Length == 0 ? null : args);
@@ -208,13 +188,9 @@ namespace UnityEngine
             if (was != go.activeInHierarchy)
             {
                 foreach (Component c in go.components.ToList())
-                {
                     Activate(c);
-                }
                 foreach (Transform child in go.transform.children.ToList())
-                {
                     ActivationChanged(child.gameObject, was && child.gameObject.activeSelf);
-                }
             }
         }
 
@@ -230,9 +206,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
                     if (f.GetValue(c) is Object value && map.TryGetValue(value, out Object mapped))
-                    {
                         f.SetValue(c, mapped);
-                    }
                 }
             }
             copy.SetActive(source.activeSelf);
@@ -255,51 +229,37 @@ namespace UnityEngine
                 clone.gameObject = copy;
                 clone.awoken = clone.started = false;
                 if (clone is Behaviour b)
-                {
                     b.enableSent = false;
-                }
                 if (clone is MonoBehaviour m)
-                {
                     m.coroutines = new List<Coroutine>();
-                }
                 copy.components.Add(clone);
                 map[c] = clone;
             }
             foreach (Transform child in source.transform.children)
-            {
                 Copy(child.gameObject, map).transform.SetParent(copy.transform, false);
-            }
             return copy;
         }
 
         internal static void Destroy(Object obj, float t)
         {
             if (!(obj is null))
-            {
                 destroys.Add((obj, Time.time + t));
-            }
         }
 
         internal static void DestroyNow(Object obj)
         {
             if (obj is null || obj.destroyed)
-            {
                 return;
-            }
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform.children.ToList())
-                {
                     DestroyNow(child.gameObject);
-                }
                 go.SetActive(false);
                 go.destroyed = true;
                 go.transform.parent?.children.Remove(go.transform);
                 objects.Remove(go);
                 foreach (Component c in go.components.ToList())
-                {
                     DestroyNow(c);
-                }
                 return;
             }
             if (obj is Behaviour b && b.enableSent)
@@ -310,9 +270,7 @@ namespace UnityEngine
             if (obj is Component component)
             {
                 if (component.awoken)
-                {
                     Send(component, "OnDestroy");
-                }
                 component.gameObject.components.Remove(component);
             }
             obj.destroyed = true;
@@ -322,23 +280,17 @@ namespace UnityEngine
         {
             Transform t = (obj as GameObject)?.transform ?? (obj as Component).transform;
             while (t.parent != null)
-            {
                 t = t.parent;
-            }
             t.gameObject.keepOnLoad = true;
         }
 
         internal static void LoadScene(string name)
         {
             foreach (GameObject go in objects.Where(go => go.transform.parent == null && !go.keepOnLoad).ToList())
-            {
                 DestroyNow(go);
-            }
             activeScene = name;
             if (scenes.TryGetValue(name, out Action build))
-            {
                 build();
-            }
         }
 
         static void Triggers()
@@ -362,16 +314,12 @@ namespace UnityEngine
                 foreach (MonoBehaviour m in a.GetComponents<MonoBehaviour>())
                 {
                     if (!a.IsDead && !b.IsDead)
-                    {
                         Send(m, "OnTriggerEnter2D", b);
-                    }
                 }
                 foreach (MonoBehaviour m in b.GetComponents<MonoBehaviour>())
                 {
                     if (!a.IsDead && !b.IsDead)
-                    {
                         Send(m, "OnTriggerEnter2D", a);
-                    }
                 }
             }
             touching.Clear();

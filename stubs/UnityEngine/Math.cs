@@ -127,9 +127,7 @@ namespace UnityEngine
         {
             float dt = Time.deltaTime;
             if (dt <= 0)
-            {
                 return current;
-            }
             float omega = 2f / Max(0.0001f, smoothTime);
             float offset = current - target;
             float decay = (float)System.Math.Exp(-omega * dt);

@@ -59,9 +59,7 @@ namespace UnityEngine
             return Engine.Clone(original, parent, t =>
             {
                 if (worldPositionStays)
-                {
                     t.position = ((original as GameObject)?.transform ?? (original as Component).transform).position;
-                }
             });
         }
     }
@@ -85,9 +83,7 @@ namespace UnityEngine
             this.components.Add(transform);
             Engine.objects.Add(this);
             foreach (Type type in components.Where(t => t != typeof(RectTransform)))
-            {
                 AddComponent(type);
-            }
         }
 
         public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -117,9 +113,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             if (!includeInactive && !activeInHierarchy)
-            {
                 return new T[0];
-            }
             return GetComponents<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
         }
         public T GetComponentInParent<T>()
@@ -163,9 +157,7 @@ namespace UnityEngine
             parent = newParent;
             parent?.children.Add(this);
             if (worldPositionStays)
-            {
                 position = world;
-            }
             Engine.ActivationChanged(gameObject, was);
         }
 

@@ -83,9 +83,7 @@ namespace UnityEngine
                 if (c.Contains(origin))
                 {
                     if (queriesStartInColliders)
-                    {
                         return new RaycastHit2D { collider = c, point = origin };
-                    }
                     continue;
                 }
                 float enter = 0, exit = distance;
@@ -96,9 +94,7 @@ namespace UnityEngine
                     if (Mathf.Abs(d) < 1e-8f)
                     {
                         if (o < min || o > max)
-                        {
                             exit = -1;
-                        }
                         continue;
                     }
                     float t1 = (min - o) / d, t2 = (max - o) / d;
@@ -106,9 +102,7 @@ namespace UnityEngine
                     exit = Mathf.Min(exit, Mathf.Max(t1, t2));
                 }
                 if (enter <= exit && enter < best.distance)
-                {
                     best = new RaycastHit2D { collider = c, point = origin + direction * enter, distance = enter };
-                }
             }
             return best;
         }
