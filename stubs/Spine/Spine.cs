@@ -1,48 +1,25 @@
-// Stand-in for the Spine runtime (Spine, Spine.Unity): a skeleton whose bones the host adds and places,
-// the SkeletonRenderer that holds it, and the SpineBone inspector attribute.
+// Stand-in for the Spine runtime (namespace Spine): a skeleton whose bones the host adds and places.
 using System.Collections.Generic;
-using UnityEngine;
 
-namespace Spine
+namespace Spine;
+
+public class Bone
 {
-    public class Bone
+    public Bone(string name)
     {
-        public Bone(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
-        public float WorldX, WorldY;
+        Name = name;
     }
 
-    public class Skeleton
-    {
-        public readonly List<Bone> Bones = new List<Bone>();
-
-        public Bone FindBone(string boneName)
-        {
-            return Bones.Find(b => b.Name == boneName);
-        }
-    }
+    public string Name { get; }
+    public float WorldX, WorldY;
 }
 
-namespace Spine.Unity
+public class Skeleton
 {
-    public delegate void SkeletonRendererDelegate(SkeletonRenderer skeletonRenderer);
+    public readonly List<Bone> Bones = new List<Bone>();
 
-    public class SkeletonRenderer : MonoBehaviour
+    public Bone FindBone(string boneName)
     {
-        public Skeleton skeleton;
-        public bool valid;
-        public event SkeletonRendererDelegate OnRebuild;
-    }
-
-    [System.AttributeUsage(System.AttributeTargets.Field)]
-    public class SpineBone : System.Attribute
-    {
-        public SpineBone(string startsWith = "", string dataField = "")
-        {
-        }
+        return Bones.Find(b => b.Name == boneName);
     }
 }

@@ -1,352 +1,331 @@
 // Stand-in for the Unity player loop. The host (the example, a test) builds a scene's objects and calls
 // Engine.Step to run one frame: Start, FixedUpdate, velocity moves, OnTriggerEnter2D, Update, coroutines and
-// Invokes, LateUpdate, OnRenderImage, then the destroyed objects go. Time and SceneManager live here too.
+// Invokes, LateUpdate, OnRenderImage, then the destroyed objects go. Time lives here too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Engine
 {
-    public static class Engine
+    internal static readonly List<GameObject> objects = new List<GameObject>();
+    internal static readonly List<(MonoBehaviour target, string name, float time)> invokes = new List<(MonoBehaviour, string, float)>();
+    static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
+    static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+    static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+    static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+    internal static string activeScene = "";
+
+    // What a scene file holds: the host writes a serialized field, private ones included.
+    public static T Set<T>(this T target, string field, object value) where T : Object
     {
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour target, string name, float time)> invokes = new List<(MonoBehaviour, string, float)>();
-        static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
-        static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        internal static string activeScene = "";
+        Fields(target.GetType()).First(f => f.Name == field).SetValue(target, value);
+        return target;
+    }
 
-        // What a scene file holds: the host writes a serialized field, private ones included.
-        public static T Set<T>(this T target, string field, object value) where T : Object
+    static IEnumerable<FieldInfo> Fields(Type type) => type == typeof(Object) ? new FieldInfo[0] : Fields(type.BaseType)
+        .Concat(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+
+    // As Unity's serializer does, a new component's serialized arrays are empty and its serializable classes made.
+    internal static void Deserialize(Component c)
+    {
+        foreach (FieldInfo f in Fields(c.GetType()).Where(f => f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField)))))
         {
-            Fields(target.GetType()).First(f => f.Name == field).SetValue(target, value);
-            return target;
-        }
-
-        static IEnumerable<FieldInfo> Fields(Type type) => type == typeof(Object) ? new FieldInfo[0] : Fields(type.BaseType)
-            .Concat(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
-
-        // As Unity's serializer does, a new component's serialized arrays are empty and its serializable classes made.
-        internal static void Deserialize(Component c)
-        {
-            foreach (FieldInfo f in Fields(c.GetType()).Where(f => f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField)))))
-            {
-                if (f.FieldType.IsArray)
-                    f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                else if (f.FieldType.IsSerializable && !f.FieldType.IsSubclassOf(typeof(Delegate)) && f.FieldType != typeof(string))
-                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
-            }
-        }
-
-        public static void RegisterScene(string name, Action build) => scenes[name] = build;
-
-        public static void Run(float seconds, float deltaTime = 0.02f)
-        {
-            for (float t = 0; t < seconds - 1e-4f; t += deltaTime)
-                Step(deltaTime);
-        }
-
-        public static void Step(float deltaTime = 0.02f)
-        {
-            Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
-            Time.frameCount++;
-
-            foreach (Behaviour b in Running())
-            {
-                if (!b.started && b.isActiveAndEnabled && !b.IsDead)
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                }
-            }
-            Broadcast("FixedUpdate");
-            foreach (Rigidbody2D body in Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody2D>()).ToList())
-            {
-                if (!body.isKinematic)
-                    body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-            }
-            Triggers();
-            Broadcast("Update");
-            foreach (MonoBehaviour b in Live().SelectMany(go => go.GetComponents<MonoBehaviour>()).ToList())
-            {
-                foreach (Coroutine c in b.coroutines.ToList())
-                {
-                    if (!b.IsDead && b.coroutines.Contains(c) && Time.time >= c.waitUntil && c.lastFrame != Time.frameCount)
-                        Advance(b, c);
-                }
-            }
-            foreach (var call in invokes.Where(c => c.time <= Time.time).OrderBy(c => c.time).ToList())
-            {
-                invokes.Remove(call);
-                if (!call.target.IsDead)
-                    Send(call.target, call.name);
-            }
-            Broadcast("LateUpdate");
-            Broadcast("OnRenderImage", new RenderTexture(), new RenderTexture());
-            foreach (var d in destroys.Where(d => d.time <= Time.time).ToList())
-            {
-                destroys.Remove(d);
-                DestroyNow(d.obj);
-            }
-        }
-
-        // Destroys every object and sets time back, as a new run of the program would have it.
-        public static void Reset()
-        {
-            foreach (GameObject go in objects.ToList())
-                DestroyNow(go);
-            invokes.Clear();
-            destroys.Clear();
-            touching.Clear();
-            activeScene = "";
-            Time.time = 0;
-            Time.timeScale = 1;
-        }
-
-        internal static IEnumerable<GameObject> Live() => objects.Where(go => !go.destroyed).ToList();
-
-        static List<Behaviour> Running() =>
-            Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Behaviour>()).ToList();
-
-        static void Broadcast(string message, params object[] args)
-        {
-            foreach (Behaviour b in Running())
-            {
-                if (b.started && b.isActiveAndEnabled && !b.IsDead)
-                    Send(b, message, args);
-            }
-        }
-
-        internal static MethodInfo FindMethod(Type type, string name)
-        {
-            if (!methods.TryGetValue((type, name), out MethodInfo method))
-            {
-                for (Type t = type; t != null && method == null; t = t.BaseType)
-                    method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                methods[(type, name)] = method;
-            }
-            return method;
-        }
-
-        static void Send(Component c, string message, params object[] args)
-        {
-            MethodInfo method = FindMethod(c.GetType(), message);
-            if (method == null)
-                return;
-            try
-            {
-                method.Invoke(c, method.GetParameters().Length == 0 ? null : args);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
-        }
-
-        internal static void Advance(MonoBehaviour owner, Coroutine c)
-        {
-            c.lastFrame = Time.frameCount;
-            if (!c.routine.MoveNext())
-            {
-                owner.coroutines.Remove(c);
-                return;
-            }
-            c.waitUntil = c.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
-        }
-
-        // Awake, then OnEnable or OnDisable, as a component's object and its own enabled flag say.
-        internal static void Activate(Component c)
-        {
-            if (c.IsDead || !c.gameObject.activeInHierarchy)
-            {
-                if (c is Behaviour off && off.enableSent)
-                {
-                    off.enableSent = false;
-                    (off as MonoBehaviour)?.coroutines.Clear();
-                    Send(off, "OnDisable");
-                }
-                return;
-            }
-            if (!c.awoken)
-            {
-                c.awoken = true;
-                Send(c, "Awake");
-            }
-            if (c is Behaviour b && !c.IsDead && b.isActiveAndEnabled != b.enableSent)
-            {
-                b.enableSent = !b.enableSent;
-                Send(b, b.enableSent ? "OnEnable" : "OnDisable");
-            }
-        }
-
-        internal static void ActivationChanged(GameObject go, bool was)
-        {
-            if (was != go.activeInHierarchy)
-            {
-                foreach (Component c in go.components.ToList())
-                    Activate(c);
-                foreach (Transform child in go.transform.children.ToList())
-                    ActivationChanged(child.gameObject, was && child.gameObject.activeSelf);
-            }
-        }
-
-        internal static T Clone<T>(T original, Transform parent, Action<Transform> place) where T : Object
-        {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            var map = new Dictionary<Object, Object>();
-            GameObject copy = Copy(source, map);
-            copy.transform.SetParent(parent, false);
-            place(copy.transform);
-            foreach (Component c in map.Values.OfType<Component>())
-            {
-                foreach (FieldInfo f in Fields(c.GetType()))
-                {
-                    if (f.GetValue(c) is Object value && map.TryGetValue(value, out Object mapped))
-                        f.SetValue(c, mapped);
-                }
-            }
-            copy.SetActive(source.activeSelf);
-            return (T)map[original];
-        }
-
-        static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
-        {
-            GameObject copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
-            copy.SetActive(false);
-            copy.layer = source.layer;
-            copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localRotation = source.transform.localRotation;
-            copy.transform.localScale = source.transform.localScale;
-            map[source] = copy;
-            map[source.transform] = copy.transform;
-            foreach (Component c in source.components.Skip(1))
-            {
-                Component clone = (Component)c.CloneMembers();
-                clone.gameObject = copy;
-                clone.awoken = clone.started = false;
-                if (clone is Behaviour b)
-                    b.enableSent = false;
-                if (clone is MonoBehaviour m)
-                    m.coroutines = new List<Coroutine>();
-                copy.components.Add(clone);
-                map[c] = clone;
-            }
-            foreach (Transform child in source.transform.children)
-                Copy(child.gameObject, map).transform.SetParent(copy.transform, false);
-            return copy;
-        }
-
-        internal static void Destroy(Object obj, float t)
-        {
-            if (!(obj is null))
-                destroys.Add((obj, Time.time + t));
-        }
-
-        internal static void DestroyNow(Object obj)
-        {
-            if (obj is null || obj.destroyed)
-                return;
-            if (obj is GameObject go)
-            {
-                foreach (Transform child in go.transform.children.ToList())
-                    DestroyNow(child.gameObject);
-                go.SetActive(false);
-                go.destroyed = true;
-                go.transform.parent?.children.Remove(go.transform);
-                objects.Remove(go);
-                foreach (Component c in go.components.ToList())
-                    DestroyNow(c);
-                return;
-            }
-            if (obj is Behaviour b && b.enableSent)
-            {
-                b.enableSent = false;
-                Send(b, "OnDisable");
-            }
-            if (obj is Component component)
-            {
-                if (component.awoken)
-                    Send(component, "OnDestroy");
-                component.gameObject.components.Remove(component);
-            }
-            obj.destroyed = true;
-        }
-
-        internal static void KeepOnLoad(Object obj)
-        {
-            Transform t = (obj as GameObject)?.transform ?? (obj as Component).transform;
-            while (t.parent != null)
-                t = t.parent;
-            t.gameObject.keepOnLoad = true;
-        }
-
-        internal static void LoadScene(string name)
-        {
-            foreach (GameObject go in objects.Where(go => go.transform.parent == null && !go.keepOnLoad).ToList())
-                DestroyNow(go);
-            activeScene = name;
-            if (scenes.TryGetValue(name, out Action build))
-                build();
-        }
-
-        static void Triggers()
-        {
-            List<Collider2D> colliders = Physics2D.Colliders().ToList();
-            var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < colliders.Count; i++)
-            {
-                for (int j = i + 1; j < colliders.Count; j++)
-                {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && (a.attachedRigidbody != null || b.attachedRigidbody != null)
-                        && a.attachedRigidbody != b.attachedRigidbody && a.Overlaps(b))
-                    {
-                        now.Add((a, b));
-                    }
-                }
-            }
-            foreach (var (a, b) in now.Where(p => !touching.Contains(p)).ToList())
-            {
-                foreach (MonoBehaviour m in a.GetComponents<MonoBehaviour>())
-                {
-                    if (!a.IsDead && !b.IsDead)
-                        Send(m, "OnTriggerEnter2D", b);
-                }
-                foreach (MonoBehaviour m in b.GetComponents<MonoBehaviour>())
-                {
-                    if (!a.IsDead && !b.IsDead)
-                        Send(m, "OnTriggerEnter2D", a);
-                }
-            }
-            touching.Clear();
-            touching.UnionWith(now);
+            if (f.FieldType.IsArray)
+                f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+            else if (f.FieldType.IsSerializable && !f.FieldType.IsSubclassOf(typeof(Delegate)) && f.FieldType != typeof(string))
+                f.SetValue(c, Activator.CreateInstance(f.FieldType));
         }
     }
 
-    public static class Time
+    public static void RegisterScene(string name, Action build) => scenes[name] = build;
+
+    public static void Run(float seconds, float deltaTime = 0.02f)
     {
-        public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static int frameCount { get; internal set; }
-        public static float timeScale = 1;
+        for (float t = 0; t < seconds - 1e-4f; t += deltaTime)
+            Step(deltaTime);
+    }
+
+    public static void Step(float deltaTime = 0.02f)
+    {
+        Time.unscaledDeltaTime = deltaTime;
+        Time.deltaTime = deltaTime * Time.timeScale;
+        Time.time += Time.deltaTime;
+        Time.frameCount++;
+
+        foreach (Behaviour b in Running())
+        {
+            if (!b.started && b.isActiveAndEnabled && !b.IsDead)
+            {
+                b.started = true;
+                Send(b, "Start");
+            }
+        }
+        Broadcast("FixedUpdate");
+        foreach (Rigidbody2D body in Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody2D>()).ToList())
+        {
+            if (!body.isKinematic)
+                body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
+        }
+        Triggers();
+        Broadcast("Update");
+        foreach (MonoBehaviour b in Live().SelectMany(go => go.GetComponents<MonoBehaviour>()).ToList())
+        {
+            foreach (Coroutine c in b.coroutines.ToList())
+            {
+                if (!b.IsDead && b.coroutines.Contains(c) && Time.time >= c.waitUntil && c.lastFrame != Time.frameCount)
+                    Advance(b, c);
+            }
+        }
+        foreach (var call in invokes.Where(c => c.time <= Time.time).OrderBy(c => c.time).ToList())
+        {
+            invokes.Remove(call);
+            if (!call.target.IsDead)
+                Send(call.target, call.name);
+        }
+        Broadcast("LateUpdate");
+        Broadcast("OnRenderImage", new RenderTexture(), new RenderTexture());
+        foreach (var d in destroys.Where(d => d.time <= Time.time).ToList())
+        {
+            destroys.Remove(d);
+            DestroyNow(d.obj);
+        }
+    }
+
+    // Destroys every object and sets time back, as a new run of the program would have it.
+    public static void Reset()
+    {
+        foreach (GameObject go in objects.ToList())
+            DestroyNow(go);
+        invokes.Clear();
+        destroys.Clear();
+        touching.Clear();
+        activeScene = "";
+        Time.time = 0;
+        Time.timeScale = 1;
+    }
+
+    internal static IEnumerable<GameObject> Live() => objects.Where(go => !go.destroyed).ToList();
+
+    static List<Behaviour> Running() =>
+        Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Behaviour>()).ToList();
+
+    static void Broadcast(string message, params object[] args)
+    {
+        foreach (Behaviour b in Running())
+        {
+            if (b.started && b.isActiveAndEnabled && !b.IsDead)
+                Send(b, message, args);
+        }
+    }
+
+    internal static MethodInfo FindMethod(Type type, string name)
+    {
+        if (!methods.TryGetValue((type, name), out MethodInfo method))
+        {
+            for (Type t = type; t != null && method == null; t = t.BaseType)
+                method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            methods[(type, name)] = method;
+        }
+        return method;
+    }
+
+    static void Send(Component c, string message, params object[] args)
+    {
+        MethodInfo method = FindMethod(c.GetType(), message);
+        if (method == null)
+            return;
+        method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
+    }
+
+    internal static void Advance(MonoBehaviour owner, Coroutine c)
+    {
+        c.lastFrame = Time.frameCount;
+        if (!c.routine.MoveNext())
+        {
+            owner.coroutines.Remove(c);
+            return;
+        }
+        c.waitUntil = c.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
+    }
+
+    // Awake, then OnEnable or OnDisable, as a component's object and its own enabled flag say.
+    internal static void Activate(Component c)
+    {
+        if (c.IsDead || !c.gameObject.activeInHierarchy)
+        {
+            if (c is Behaviour off && off.enableSent)
+            {
+                off.enableSent = false;
+                (off as MonoBehaviour)?.coroutines.Clear();
+                Send(off, "OnDisable");
+            }
+            return;
+        }
+        if (!c.awoken)
+        {
+            c.awoken = true;
+            Send(c, "Awake");
+        }
+        if (c is Behaviour b && !c.IsDead && b.isActiveAndEnabled != b.enableSent)
+        {
+            b.enableSent = !b.enableSent;
+            Send(b, b.enableSent ? "OnEnable" : "OnDisable");
+        }
+    }
+
+    internal static void ActivationChanged(GameObject go, bool was)
+    {
+        if (was != go.activeInHierarchy)
+        {
+            foreach (Component c in go.components.ToList())
+                Activate(c);
+            foreach (Transform child in go.transform.children.ToList())
+                ActivationChanged(child.gameObject, was && child.gameObject.activeSelf);
+        }
+    }
+
+    internal static T Clone<T>(T original, Transform parent, Action<Transform> place) where T : Object
+    {
+        GameObject source = original as GameObject ?? (original as Component).gameObject;
+        var map = new Dictionary<Object, Object>();
+        GameObject copy = Copy(source, map);
+        copy.transform.SetParent(parent, false);
+        place(copy.transform);
+        foreach (Component c in map.Values.OfType<Component>())
+        {
+            foreach (FieldInfo f in Fields(c.GetType()))
+            {
+                if (f.GetValue(c) is Object value && map.TryGetValue(value, out Object mapped))
+                    f.SetValue(c, mapped);
+            }
+        }
+        copy.SetActive(source.activeSelf);
+        return (T)map[original];
+    }
+
+    static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
+    {
+        GameObject copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
+        copy.SetActive(false);
+        copy.layer = source.layer;
+        copy.transform.localPosition = source.transform.localPosition;
+        copy.transform.rotation = source.transform.rotation;
+        copy.transform.localScale = source.transform.localScale;
+        map[source] = copy;
+        map[source.transform] = copy.transform;
+        foreach (Component c in source.components.Skip(1))
+        {
+            Component clone = (Component)c.CloneMembers();
+            clone.gameObject = copy;
+            clone.awoken = clone.started = false;
+            if (clone is Behaviour b)
+                b.enableSent = false;
+            if (clone is MonoBehaviour m)
+                m.coroutines = new List<Coroutine>();
+            copy.components.Add(clone);
+            map[c] = clone;
+        }
+        foreach (Transform child in source.transform.children)
+            Copy(child.gameObject, map).transform.SetParent(copy.transform, false);
+        return copy;
+    }
+
+    internal static void Destroy(Object obj, float t)
+    {
+        if (!(obj is null))
+            destroys.Add((obj, Time.time + t));
+    }
+
+    internal static void DestroyNow(Object obj)
+    {
+        if (obj is null || obj.destroyed)
+            return;
+        if (obj is GameObject go)
+        {
+            foreach (Transform child in go.transform.children.ToList())
+                DestroyNow(child.gameObject);
+            go.SetActive(false);
+            go.destroyed = true;
+            go.transform.parent?.children.Remove(go.transform);
+            objects.Remove(go);
+            foreach (Component c in go.components.ToList())
+                DestroyNow(c);
+            return;
+        }
+        if (obj is Behaviour b && b.enableSent)
+        {
+            b.enableSent = false;
+            Send(b, "OnDisable");
+        }
+        if (obj is Component component)
+        {
+            if (component.awoken)
+                Send(component, "OnDestroy");
+            component.gameObject.components.Remove(component);
+        }
+        obj.destroyed = true;
+    }
+
+    internal static void KeepOnLoad(Object obj)
+    {
+        Transform t = (obj as GameObject)?.transform ?? (obj as Component).transform;
+        while (t.parent != null)
+            t = t.parent;
+        t.gameObject.keepOnLoad = true;
+    }
+
+    internal static void LoadScene(string name)
+    {
+        foreach (GameObject go in objects.Where(go => go.transform.parent == null && !go.keepOnLoad).ToList())
+            DestroyNow(go);
+        activeScene = name;
+        if (scenes.TryGetValue(name, out Action build))
+            build();
+    }
+
+    static void Triggers()
+    {
+        List<Collider2D> colliders = Physics2D.Colliders().ToList();
+        var now = new HashSet<(Collider2D, Collider2D)>();
+        for (int i = 0; i < colliders.Count; i++)
+        {
+            for (int j = i + 1; j < colliders.Count; j++)
+            {
+                Collider2D a = colliders[i], b = colliders[j];
+                if ((a.isTrigger || b.isTrigger) && (a.attachedRigidbody != null || b.attachedRigidbody != null)
+                    && a.attachedRigidbody != b.attachedRigidbody && a.Overlaps(b))
+                {
+                    now.Add((a, b));
+                }
+            }
+        }
+        foreach (var (a, b) in now.Except(touching).ToList())
+        {
+            Enter(a, b);
+            Enter(b, a);
+        }
+        touching.Clear();
+        touching.UnionWith(now);
+    }
+
+    static void Enter(Collider2D self, Collider2D other)
+    {
+        foreach (MonoBehaviour m in self.GetComponents<MonoBehaviour>())
+        {
+            if (!self.IsDead && !other.IsDead)
+                Send(m, "OnTriggerEnter2D", other);
+        }
     }
 }
 
-namespace UnityEngine.SceneManagement
+public static class Time
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
-    }
+    public static float time { get; internal set; }
+    public static float deltaTime { get; internal set; }
+    public static float unscaledDeltaTime { get; internal set; }
+    public static int frameCount { get; internal set; }
+    public static float timeScale = 1;
 }

@@ -1,228 +1,185 @@
 // Stand-in for the rest of UnityEngine that the scripts call: Debug, Application, Resources (text assets read from
 // Assets/Resources beside the program), JsonUtility, and the parts that draw or play, which only keep a record,
-// since there is no renderer or sound device: Renderer, Material, Graphics, Gizmos, ParticleSystem, Animation,
-// AudioSource and UI Text.
+// since there is no renderer or sound device: Renderer, Material, Graphics, Gizmos, ParticleSystem, Animation and
+// AudioSource.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Debug
 {
-    public static class Debug
+    public static void Log(object message, Object context = null) => Console.Error.WriteLine(message);
+    public static void LogError(object message, Object context = null) => Console.Error.WriteLine("Error: " + message);
+}
+
+public static class Application
+{
+    public static int targetFrameRate;
+    static string dataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");
+
+    // The folder exists, as on a device; the host may point it elsewhere.
+    public static string persistentDataPath
     {
-        public static void Log(object message, Object context = null) => Console.Error.WriteLine(message);
-        public static void LogError(object message, Object context = null) => Console.Error.WriteLine("Error: " + message);
-    }
-
-    public static class Application
-    {
-        public static int targetFrameRate;
-        static string dataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");
-
-        // The folder exists, as on a device; the host may point it elsewhere.
-        public static string persistentDataPath
-        {
-            get { return Directory.CreateDirectory(dataPath).FullName; }
-            set { dataPath = value; }
-        }
-    }
-
-    public class TextAsset : Object
-    {
-        public string text { get; internal set; }
-    }
-
-    public static class Resources
-    {
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            string folder = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
-            string file = Directory.Exists(folder) ? Directory.GetFiles(folder, path + ".*").FirstOrDefault() : null;
-            return systemTypeInstance == typeof(TextAsset) && file != null ? new TextAsset { name = path, text = File.ReadAllText(file) } : null;
-        }
-
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-    }
-
-    public static class JsonUtility
-    {
-        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
-        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
-    }
-
-    public class Shader : Object
-    {
-    }
-
-    public class Material : Object
-    {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Material(Shader shader) { }
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0;
-    }
-
-    public class Texture : Object
-    {
-    }
-
-    public class RenderTexture : Texture
-    {
-    }
-
-    public class Sprite : Object
-    {
-    }
-
-    public class GUISkin : Object
-    {
-    }
-
-    public static class Graphics
-    {
-        public static void Blit(Texture source, RenderTexture dest) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-        public static void DrawTexture(Rect screenRect, Texture texture) { }
-    }
-
-    public static class SystemInfo
-    {
-        public static bool supportsImageEffects => true;
-    }
-
-    public static class Gizmos
-    {
-        public static Color color;
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-    }
-
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        public Material sharedMaterial;
-    }
-
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-    }
-
-    public class ParticleSystem : Component
-    {
-        public bool playOnAwake = true;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        void Awake() => isPlaying = playOnAwake;
-    }
-
-    public class AnimationClip : Object
-    {
-        public float length;
-    }
-
-    public class AnimationState
-    {
-        public float time;
-        public float length;
-        public bool enabled;
-        public float normalizedTime { get { return time / length; } set { time = value * length; } }
-    }
-
-    // Plays clips in scaled time; a clip stops at its end.
-    public class Animation : Behaviour
-    {
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-
-        public AnimationState this[string name] => states.TryGetValue(name, out AnimationState state) ? state : null;
-
-        public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { length = clip.length };
-
-        public bool Play(string animation)
-        {
-            AnimationState state = this[animation];
-            if (state != null)
-            {
-                state.time = 0;
-                state.enabled = true;
-            }
-            return state != null;
-        }
-
-        public bool IsPlaying(string name) => this[name]?.enabled == true;
-
-        public void Sample() { }
-
-        void Update()
-        {
-            foreach (AnimationState state in states.Values.Where(s => s.enabled))
-            {
-                state.time += Time.deltaTime;
-                state.enabled = state.time < state.length;
-            }
-        }
-    }
-
-    public class AudioSource : Behaviour
-    {
-        public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = true;
-    }
-
-    public delegate void UpdatedEventHandler();
-
-    // There is no remote settings server: a value is always its default.
-    public static class RemoteSettings
-    {
-        public static event UpdatedEventHandler Updated;
-        public static float GetFloat(string key, float defaultValue) => defaultValue;
+        get { return Directory.CreateDirectory(dataPath).FullName; }
+        set { dataPath = value; }
     }
 }
 
-namespace UnityEngine.UI
+public class TextAsset : Object
 {
-    public class Text : Behaviour
-    {
-        public string text;
-    }
+    public string text { get; internal set; }
 }
 
-namespace UnityEngine.Analytics
+public static class Resources
 {
-    public enum AnalyticsResult { Ok }
-
-    // Keeps the events instead of sending them.
-    public static class Analytics
+    public static Object Load(string path, Type systemTypeInstance)
     {
-        public static readonly List<string> events = new List<string>();
+        string folder = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
+        string file = Directory.Exists(folder) ? Directory.GetFiles(folder, path + ".*").FirstOrDefault() : null;
+        return systemTypeInstance == typeof(TextAsset) && file != null ? new TextAsset { name = path, text = File.ReadAllText(file) } : null;
+    }
 
-        public static AnalyticsResult CustomEvent(string customEventName)
+    public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+}
+
+public static class JsonUtility
+{
+    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+    public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
+    public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
+}
+
+public class Shader : Object
+{
+}
+
+public class Material : Object
+{
+    readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+    public Material(Shader shader) { }
+    public void SetFloat(string name, float value) => floats[name] = value;
+    public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0;
+}
+
+public class Texture : Object
+{
+}
+
+public class RenderTexture : Texture
+{
+}
+
+public class Sprite : Object
+{
+}
+
+public class GUISkin : Object
+{
+}
+
+public static class Graphics
+{
+    public static void Blit(Texture source, RenderTexture dest) { }
+    public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+    public static void DrawTexture(Rect screenRect, Texture texture) { }
+}
+
+public static class SystemInfo
+{
+    public static bool supportsImageEffects => true;
+}
+
+public static class Gizmos
+{
+    public static Color color;
+    public static void DrawCube(Vector3 center, Vector3 size) { }
+    public static void DrawWireCube(Vector3 center, Vector3 size) { }
+}
+
+public class Renderer : Component
+{
+    public bool enabled = true;
+    public Material sharedMaterial;
+}
+
+public class SpriteRenderer : Renderer
+{
+    public Sprite sprite;
+}
+
+public class ParticleSystem : Component
+{
+    public bool playOnAwake = true;
+    public bool isPlaying { get; private set; }
+    public void Play() => isPlaying = true;
+    void Awake() => isPlaying = playOnAwake;
+}
+
+public class AnimationClip : Object
+{
+    public float length;
+}
+
+public class AnimationState
+{
+    public float time;
+    public float length;
+    public bool enabled;
+    public float normalizedTime { get { return time / length; } set { time = value * length; } }
+}
+
+// Plays clips in scaled time; a clip stops at its end.
+public class Animation : Behaviour
+{
+    readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+
+    public AnimationState this[string name] => states.TryGetValue(name, out AnimationState state) ? state : null;
+
+    public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { length = clip.length };
+
+    public bool Play(string animation)
+    {
+        AnimationState state = this[animation];
+        if (state != null)
         {
-            events.Add(customEventName);
-            return AnalyticsResult.Ok;
+            state.time = 0;
+            state.enabled = true;
+        }
+        return state != null;
+    }
+
+    public bool IsPlaying(string name) => this[name]?.enabled == true;
+
+    public void Sample() { }
+
+    void Update()
+    {
+        foreach (AnimationState state in states.Values.Where(s => s.enabled))
+        {
+            state.time += Time.deltaTime;
+            state.enabled = state.time < state.length;
         }
     }
 }
 
-namespace UnityEngine.Advertisements
+public class AudioSource : Behaviour
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public float volume = 1;
+    public bool isPlaying { get; private set; }
+    public void Play() => isPlaying = true;
+    public void Pause() => isPlaying = false;
+    public void UnPause() => isPlaying = true;
+}
 
-    public class ShowOptions
-    {
-        public Action<ShowResult> resultCallback;
-    }
+public delegate void UpdatedEventHandler();
 
-    // The ad service: an ad is always ready, and a shown video plays to its end.
-    public static class Advertisement
-    {
-        public static bool IsReady(string placementId) => true;
-        public static void Show(string placementId, ShowOptions showOptions) => showOptions.resultCallback?.Invoke(ShowResult.Finished);
-    }
+// There is no remote settings server: a value is always its default.
+public static class RemoteSettings
+{
+    public static event UpdatedEventHandler Updated;
+    public static float GetFloat(string key, float defaultValue) => defaultValue;
 }
