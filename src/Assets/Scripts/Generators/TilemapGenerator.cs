@@ -174,6 +174,7 @@ public class TilemapGenerator : Generator
                 RectInt areaToDraw = currentChunk.chunkBounds.Expand(pattern.expand);
                 List<RectInt> occupiedAreas = patternGenerator.FindAndApplyPatternsOnArea(areaToDraw, pattern, tilemapGroup, reserved, shuffle, overstep);
                 currentChunk.environment.AddRange(occupiedAreas);
+                reserved?.AddRange(occupiedAreas);
             }
         }
     }
