@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     const int Ground = 1, Background = 2, Wires = 3, Lamp = 4;
 
@@ -25,7 +25,7 @@ static class Program
         text.gameObject.AddComponent<Toast>().Set("text", text).gameObject.SetActive(true);
     }
 
-    static void BuildHome()
+    public static void BuildHome()
     {
         HomeManager home = Add<HomeManager>("HomeManager");
         home.spawnPoint = new GameObject("SpawnPoint").transform;
@@ -50,7 +50,7 @@ static class Program
     static GeneratorPresets.Preset Preset(int chunks, int width, int height) =>
         new GeneratorPresets.Preset { chunkCount = chunks, chunkWidth = width, chunkHeight = height };
 
-    static void BuildGenerator(int seed)
+    public static void BuildGenerator(int seed)
     {
         GeneratorManager manager = Add<GeneratorManager>("GeneratorManager");
         TilemapGenerator generator = Add<TilemapGenerator>("Map");
@@ -76,7 +76,7 @@ static class Program
         generator.chunkEnvironment = new[] { new ChunkPattern { chunkTypes = (ChunkType)7, propability = 0.3f, patterns = new[] { lamp } } };
         generator.mapCoins = new[] { new ChunkPattern { propability = 0.2f, patterns = new[] { coinSpot } } };
 
-        manager.generatorPresets = new GeneratorPresets { generator = generator, presets = new[] { Preset(3, 10, 8), Preset(5, 12, 10), Preset(8, 14, 10) } };
+        manager.generatorPresets = new GeneratorPresets { generator = generator, presets = new[] { Preset(3, 10, 8), Preset(6, 11, 9), Preset(8, 14, 10) } };
         BuildToast();
         manager.gameObject.SetActive(true);
         generator.gameObject.SetActive(true);

@@ -1,10 +1,30 @@
-using UnityEngine;using Xunit;
-public class AdsChestTests{
-// Touch, watch: the ad pays out coins under Root and hides the chest until reloadTime plus one check.
-[Fact]public void WatchHidesThenReloads(){Host.NewRun();var r=Host.Make("Root",0,0,null,typeof(Root));r.SetActive(true);
-var d=Host.Make("AD",0,0,null,typeof(AdsDialog)).GetComponent<AdsDialog>();var h=Host.Make("AC",0,0,null,typeof(BoxCollider2D),typeof(AdsChest));var b=h.GetComponent<BoxCollider2D>();b.isTrigger=true;var x=Host.Make("X",0,0,h.transform);x.SetActive(true);
-h.GetComponent<AdsChest>().Set("reloadTime",7f).Set("adsPanel",d).Set("content",x.transform).Set("coinsParticlePfb",Host.Make("CP",0,0,null,typeof(ParticleSystem)).GetComponent<ParticleSystem>());h.SetActive(true);
-Engine.Step();var p=Host.Make("P",0,0,null,typeof(Rigidbody2D),typeof(BoxCollider2D));p.SetActive(true);Engine.Step();Assert.True(d.isActiveAndEnabled);
-d.OnWatchClicked();Assert.NotNull(r.GetComponentInChildren<ParticleSystem>(true));Assert.False(x.activeSelf||b.enabled||d.gameObject.activeSelf);
-Engine.Run(9.8f);Assert.False(x.activeSelf||b.enabled);Engine.Run(.4f);Assert.True(x.activeSelf&&b.enabled);}
+public class AdsChestTests
+{
+    // Touch the chest and watch: coins under Root, the chest hidden until reloadTime plus one check.
+    [Fact]
+    public void WatchHidesThenReloads()
+    {
+        Host.NewRun();
+        GameObject root = Host.Make("Root", 0, 0, null, typeof(Root)).On();
+        AdsDialog dialog = Host.Make("AdsDialog", 0, 0, null, typeof(AdsDialog)).Get<AdsDialog>();
+        GameObject chest = Host.Make("AdsChest", 0, 0, null, typeof(BoxCollider2D), typeof(AdsChest));
+        BoxCollider2D trigger = chest.Get<BoxCollider2D>();
+        trigger.isTrigger = true;
+        GameObject content = Host.Make("Content", 0, 0, chest.transform).On();
+        ParticleSystem coins = Host.Make("Coins", 0, 0, Host.Make("Prefabs").transform, typeof(ParticleSystem)).On().Get<ParticleSystem>();
+        chest.Get<AdsChest>().Set("reloadTime", 7f).Set("adsPanel", dialog).Set("content", content.transform).Set("coinsParticlePfb", coins);
+        chest.On();
+        Engine.Step();
+        Host.Body("Player", 0, 1).On();
+        Engine.Step();
+        True(dialog.isActiveAndEnabled);
+
+        dialog.OnWatchClicked();
+        True(root.GetComponentInChildren<ParticleSystem>().isPlaying);
+        False(content.activeSelf || trigger.enabled || dialog.gameObject.activeSelf);
+        Engine.Run(9.8f);
+        False(content.activeSelf || trigger.enabled);
+        Engine.Run(0.4f);
+        True(content.activeSelf && trigger.enabled);
+    }
 }

@@ -1,20 +1,26 @@
 public class CoinTests
 {
-	[Fact]
-	public void CoinsCollected()
-	{
-		Host.NewRun();
-		GeneratorTests.Build(7);
-		var p = Host.Make("Fx", 0, 0, Host.Make("Prefabs").transform, typeof(ParticleSystem));
-		p.SetActive(true);
-		new GameObject().AddComponent<Root>().gameObject.AddComponent<SceneEffects>().Set("coinParticlePfb", p.GetComponent<ParticleSystem>());
-		var pl = new GameObject().AddComponent<Rigidbody2D>();
-		pl.gameObject.AddComponent<BoxCollider2D>().size = Vector2.one / 9;
-		var coins = Object.FindObjectsOfType<Coin>().Take(2).ToArray();
-		var at = coins.Select(c => { pl.transform.position = c.transform.position; Engine.Step(); return pl.transform.position; }).ToList();
-		All(coins, c => True(c == null));
-		Equal(at, Object.FindObjectsOfType<ParticleSystem>().Where(f => f.isPlaying).Select(f => f.transform.position));
-		Messenger.Invoke(Events.OnLevelEnded);
-		Equal(2, Mail.GetPackage("Coins", 0));
-	}
+    // A player through two coins of the example's level: both gone, an effect at each, and two coins mailed.
+    [Fact]
+    public void CoinsCollected()
+    {
+        Host.NewRun();
+        Program.BuildGenerator(7);
+        GameObject effect = Host.Make("CoinEffect", 0, 0, Host.Make("Prefabs").transform, typeof(ParticleSystem), typeof(AutoDestroy)).On();
+        effect.Get<AutoDestroy>().Set("delay", 1f);
+        Host.Make("Root", 0, 0, null, typeof(Root), typeof(SceneEffects)).On().Get<SceneEffects>().Set("coinParticlePfb", effect.Get<ParticleSystem>());
+        GameObject player = Object.FindObjectOfType<PlayerHealth>().gameObject;
+        player.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
+        Coin[] coins = Object.FindObjectsOfType<Coin>().Take(2).ToArray();
+        var places = new List<Vector3>();
+        foreach (Coin coin in coins)
+        {
+            places.Add(player.transform.position = coin.transform.position);
+            Engine.Step();
+        }
+        True(coins.All(c => c == null));
+        Equal(places, Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.transform.position));
+        Messenger.Invoke(Events.OnLevelEnded);
+        Equal(2, Mail.GetPackage("Coins", 0));
+    }
 }

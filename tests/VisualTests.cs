@@ -1,23 +1,92 @@
-using UnityEngine;using Xunit;
-public class VisualTests{
-static Vector3 B=new Vector3(0,0,-1),U=new Vector3(0,9);
-static GameObject Go(params System.Type[] t){var g=Host.Make("G",0,0,null,t);g.SetActive(true);return g;}
-static bool At(Component a,Vector3 b,float e=.01f)=>Vector3.Distance(a.transform.position,b)<e;
-// Follows a moving target, shakes then settles; ShowPoint flies out, back, and unlocks.
-[Fact]public void CameraFollow(){Host.NewRun();var r=Go(typeof(Rigidbody2D)).GetComponent<Rigidbody2D>();r.velocity=Vector2.right;
-var f=Go(typeof(CameraFollow)).GetComponent<CameraFollow>();f.dump=5;f.offset=B;f.target=r.transform;f.Compete();f.ComeImmediately(1);
-Engine.Run(4);var o=r.transform.position+B;Assert.True(At(f,o,.3f));r.velocity=Vector2.zero;Engine.Run(2);
-f.Shake(1);Engine.Run(.2f);Assert.False(At(f,o));Engine.Run(2);Assert.True(At(f,o));
-f.ShowPoint(U,1,1);Engine.Run(1.5f);Assert.True(At(f,U));Engine.Run(3);Assert.True(At(f,o));}
-// Moves by the offset, puts the shake axis back at its base, then rests.
-[Fact]public void CameraControl(){Host.NewRun();var c=Go(typeof(CameraControl)).GetComponent<CameraControl>();var s=Go().transform;s.SetParent(c.transform);s.localPosition=U;
-c.MainAxis=c.transform;c.ShakeAxis=s;Engine.Step();c.Move(3,4);c.Shake(.5f,4,20);Engine.Step();Assert.NotEqual(U,s.localPosition);
-Engine.Run(3);Assert.True(At(c,new Vector3(3,4)));Assert.Equal(U,s.localPosition);Assert.False(c.enabled);}
-// The saved setting switches the effect; on, its material gets the intensities.
-[Fact]public void DistortionSwitch(){Host.NewRun();var s=GameManager.Data.settings;s.distortion=false;
-var d=Go(typeof(Distortion),typeof(DistortionController)).GetComponent<Distortion>();d.distortionShader=new Shader();d.distortionSettings=new DistortionSettings{aberrationIntensity=2,vignetteIntensity=3};Engine.Step();Assert.False(d.enabled);
-s.distortion=true;Messenger.Invoke(Events.OnSettingsUpdated);Engine.Step();Assert.True(d.enabled);
-var m=(Material)typeof(Distortion).GetField("curMaterial",(System.Reflection.BindingFlags)36).GetValue(d);Assert.Equal(2,m.GetFloat("_AberrationIntensity"));Assert.Equal(3,m.GetFloat("_VignetteIntensity"));}
-// Gone after its delay, not before.
-[Fact]public void AutoDestroy(){Host.NewRun();var g=Go(typeof(AutoDestroy));g.GetComponent<AutoDestroy>().Set("delay",1f);Engine.Run(.9f);Assert.True(g);Engine.Run(.2f);Assert.False(g);}
+public class VisualTests
+{
+    static readonly Vector3 Offset = new Vector3(0, 0, -1), Point = new Vector3(0, 9);
+
+    static T Make<T>() where T : Component => Host.Make(typeof(T).Name, 0, 0, null, typeof(T)).On().Get<T>();
+
+    static bool Near(Component c, Vector3 p, float error = 0.01f) => Vector3.Distance(c.transform.position, p) < error;
+
+    // Ends flights that never began; follows a moving target; a shake moves it, then settles; ShowPoint flies there and back.
+    [Fact]
+    public void CameraFollows()
+    {
+        Host.NewRun();
+        Rigidbody2D target = Make<Rigidbody2D>();
+        target.velocity = new Vector2(1, 0);
+        CameraFollow camera = Make<CameraFollow>();
+        camera.dump = 5;
+        camera.offset = Offset;
+        camera.target = target.transform;
+        camera.Compete();
+        camera.ComeImmediately(1);
+        Engine.Run(4);
+        Vector3 followed = target.transform.position + Offset;
+        True(Near(camera, followed, 0.3f));
+        target.velocity = Vector2.zero;
+        Engine.Run(2);
+        camera.Shake(1);
+        Engine.Run(0.2f);
+        False(Near(camera, followed));
+        Engine.Run(2);
+        True(Near(camera, followed));
+        camera.ShowPoint(Point, 1, 1);
+        Engine.Run(1.5f);
+        True(Near(camera, Point));
+        Engine.Run(3);
+        True(Near(camera, followed));
+    }
+
+    // Moves by the offset and shakes, then rests with the shake axis back at its base.
+    [Fact]
+    public void CameraControlMovesAndShakes()
+    {
+        Host.NewRun();
+        CameraControl control = Make<CameraControl>();
+        Transform shake = new GameObject("ShakeAxis").transform;
+        shake.SetParent(control.transform);
+        shake.localPosition = Point;
+        control.MainAxis = control.transform;
+        control.ShakeAxis = shake;
+        Engine.Step();
+        control.Move(3, 4);
+        control.Shake(0.5f, 4, 20);
+        Engine.Step();
+        NotEqual(Point, shake.localPosition);
+        Engine.Run(3);
+        True(Near(control, new Vector3(3, 4)));
+        Equal(Point, shake.localPosition);
+        False(control.enabled);
+    }
+
+    // The saved setting switches the effect; switched on, its material gets the intensities.
+    [Fact]
+    public void DistortionFollowsSetting()
+    {
+        Host.NewRun();
+        GameManager.Data.settings.distortion = false;
+        GameObject go = Host.Make("Camera", 0, 0, null, typeof(Distortion), typeof(DistortionController));
+        Distortion distortion = go.Get<Distortion>();
+        distortion.distortionShader = new Shader();
+        distortion.distortionSettings = new DistortionSettings { aberrationIntensity = 2, vignetteIntensity = 3 };
+        go.On();
+        Engine.Step();
+        False(distortion.enabled);
+        GameManager.Data.settings.distortion = true;
+        Messenger.Invoke(Events.OnSettingsUpdated);
+        Engine.Step();
+        True(distortion.enabled);
+        var material = (Material)typeof(Distortion).GetField("curMaterial", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(distortion);
+        Equal((2f, 3f), (material.GetFloat("_AberrationIntensity"), material.GetFloat("_VignetteIntensity")));
+    }
+
+    [Fact]
+    public void AutoDestroyAfterDelay()
+    {
+        Host.NewRun();
+        AutoDestroy effect = Make<AutoDestroy>().Set("delay", 1f);
+        Engine.Run(0.9f);
+        True(effect);
+        Engine.Run(0.2f);
+        False(effect);
+    }
 }
