@@ -35,7 +35,7 @@ public static class Program
         home.gameObject.SetActive(true);
     }
 
-    // A pattern group: a Condition layer (ground under, air above) and what it draws on the cell above.
+    // A pattern group: its Condition layer wants ground under and air above.
     static TilemapGroup Pattern(Transform prefabs, string name)
     {
         TilemapGroup group = Add<TilemapGroup>(name, prefabs);
@@ -43,7 +43,6 @@ public static class Program
         STETilemap condition = Add<STETilemap>("Condition", group.transform);
         condition.SetTileData(0, 0, new TileData { brushId = Ground }.BuildData());
         condition.SetTileData(0, 1, 0xFFFFFFFF);
-        Add<STETilemap>("Environment", group.transform).SetTileData(0, 0, 0xFFFFFFFF);
         return group;
     }
 
@@ -57,22 +56,19 @@ public static class Program
         generator.gameObject.AddComponent<TilemapGroup>();
         generator.gameObject.AddComponent<PatternGenerator>();
         foreach (string layer in new[] { "Background", "Environment", "Wires", "Ground" })
-        {
             Add<STETilemap>(layer, generator.transform).gameObject.SetActive(true);
-        }
         generator.Set("useSeed", true).Set("seed", seed).Set("groundId", Ground).Set("backgroundId", Background).Set("wiresId", Wires);
 
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
         TilemapGroup lamp = Pattern(prefabs.transform, "Lamp");
-        lamp.FindTilemapByName("Environment").SetTileData(0, 1, new TileData { brushId = Lamp }.BuildData());
+        Add<STETilemap>("Environment", lamp.transform).SetTileData(0, 1, new TileData { brushId = Lamp }.BuildData());
         TilemapGroup coinSpot = Pattern(prefabs.transform, "CoinSpot");
-        GameObject coin = new GameObject("Coin");
-        coin.transform.SetParent(coinSpot.transform);
+        Coin coin = Add<Coin>("Coin", coinSpot.transform);
         coin.transform.localPosition = new Vector3(0.5f, 1.5f);
-        coin.AddComponent<SpriteRenderer>().sharedMaterial = new Material(null);
-        coin.AddComponent<BoxCollider2D>().isTrigger = true;
-        coin.AddComponent<Coin>();
+        coin.gameObject.AddComponent<SpriteRenderer>().sharedMaterial = new Material(null);
+        coin.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        coin.gameObject.SetActive(true);
         generator.chunkEnvironment = new[] { new ChunkPattern { chunkTypes = (ChunkType)7, propability = 0.3f, patterns = new[] { lamp } } };
         generator.mapCoins = new[] { new ChunkPattern { propability = 0.2f, patterns = new[] { coinSpot } } };
 
@@ -97,8 +93,8 @@ public static class Program
             char[] row = new char[ground.MaxGridX - ground.MinGridX + 1];
             for (int x = ground.MinGridX; x <= ground.MaxGridX; x++)
             {
-                Func<string, bool> set = layer => map.FindTilemapByName(layer).GetTileData(x, y) != 0xFFFFFFFF;
-                row[x - ground.MinGridX] = coins.Contains((x, y)) ? 'o' : set("Environment") ? 'E' : set("Wires") ? '+' : set("Ground") ? '#' : set("Background") ? '.' : ' ';
+                bool Set(string layer) => map.FindTilemapByName(layer).GetTileData(x, y) != 0xFFFFFFFF;
+                row[x - ground.MinGridX] = coins.Contains((x, y)) ? 'o' : Set("Environment") ? 'E' : Set("Wires") ? '+' : Set("Ground") ? '#' : Set("Background") ? '.' : ' ';
             }
             Console.WriteLine(new string(row));
         }
@@ -106,7 +102,7 @@ public static class Program
 
     static int Main(string[] args)
     {
-        if (args.Length == 0 || (args[0] != "Home" && args[0] != "Generator") || (args[0] == "Generator" && args.Length < 4))
+        if (!(args.Length == 1 && args[0] == "Home" || args.Length == 4 && args[0] == "Generator"))
         {
             Console.Error.WriteLine("usage: Home | Generator <level> <complexity> <seed>");
             return 2;
@@ -126,14 +122,10 @@ public static class Program
             Engine.Step(1 / 60f);
             Text toast = UnityEngine.Object.FindObjectOfType<Toast>().GetComponent<Text>();
             if (toast.enabled && toast.text != shown)
-            {
                 Console.WriteLine("Toast: " + (shown = toast.text));
-            }
         }
         if (args[0] == "Generator")
-        {
             PrintMap();
-        }
         return 0;
     }
 }

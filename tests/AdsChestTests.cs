@@ -1,24 +1,23 @@
 public class AdsChestTests
 {
-    // Touch the chest and watch: coins under Root, the chest hidden until reloadTime plus one check.
+    // Touch the chest and watch: coins play under Root; the chest hides until reloadTime plus one check.
     [Fact]
     public void WatchHidesThenReloads()
     {
         Host.NewRun();
-        GameObject root = Host.Make("Root", 0, 0, null, typeof(Root)).On();
-        AdsDialog dialog = Host.Make("AdsDialog", 0, 0, null, typeof(AdsDialog)).Get<AdsDialog>();
-        GameObject chest = Host.Make("AdsChest", 0, 0, null, typeof(BoxCollider2D), typeof(AdsChest));
+        GameObject root = Host.Make("Root", 0, null, typeof(Root)).On();
+        AdsDialog dialog = Host.Make("AdsDialog", 0, null, typeof(AdsDialog)).Get<AdsDialog>();
+        GameObject chest = Host.Make("AdsChest", 0, null, typeof(BoxCollider2D), typeof(AdsChest));
         BoxCollider2D trigger = chest.Get<BoxCollider2D>();
         trigger.isTrigger = true;
-        GameObject content = Host.Make("Content", 0, 0, chest.transform).On();
-        ParticleSystem coins = Host.Make("Coins", 0, 0, Host.Make("Prefabs").transform, typeof(ParticleSystem)).On().Get<ParticleSystem>();
-        chest.Get<AdsChest>().Set("reloadTime", 7f).Set("adsPanel", dialog).Set("content", content.transform).Set("coinsParticlePfb", coins);
+        GameObject content = Host.Make("Content", 0, chest.transform).On();
+        GameObject coins = Host.Make("Coins", 0, Host.Make("Prefabs").transform, typeof(ParticleSystem)).On();
+        chest.Get<AdsChest>().Set("reloadTime", 7f).Set("adsPanel", dialog).Set("content", content.transform).Set("coinsParticlePfb", coins.Get<ParticleSystem>());
         chest.On();
         Engine.Step();
-        Host.Body("Player", 0, 1).On();
+        Host.Body(0, 1).On();
         Engine.Step();
         True(dialog.isActiveAndEnabled);
-
         dialog.OnWatchClicked();
         True(root.GetComponentInChildren<ParticleSystem>().isPlaying);
         False(content.activeSelf || trigger.enabled || dialog.gameObject.activeSelf);

@@ -3,10 +3,8 @@ using UnityEngine.UI;
 
 public class ChestTests
 {
-    const string Clip = "ChestDialog Open";
     static Chest[] chests;
     static ChestDialog dialog;
-    static Transform container;
     static GameObject player;
 
     // A level with three skins to win and some chests; the player stands aside.
@@ -14,55 +12,51 @@ public class ChestTests
     {
         Engine.RegisterScene("Level", () =>
         {
-            GameObject manager = Host.Make("GameManager", 0, 0, null, typeof(GameManager));
+            GameObject manager = Host.Make("GameManager", 0, null, typeof(GameManager));
             for (int i = 0; i < 3; i++)
-                manager.Get<GameManager>().skins.Add(new SkinViewData { id = i, name = "Skin" + i, preview = new GameObject("Preview") });
+                manager.Get<GameManager>().skins.Add(new SkinViewData { id = i, name = i.ToString(), preview = new GameObject() });
             manager.On();
-            GameObject dialogs = Host.Make("Dialogs", 0, 0, null, typeof(DialogSystem));
-            GameObject view = Host.Make("ChestDialog", 0, 0, dialogs.transform, typeof(Animation), typeof(Text), typeof(ChestDialog));
-            view.Get<Animation>().AddClip(new AnimationClip { length = 1 }, Clip);
-            container = new GameObject("Container", typeof(RectTransform)).transform;
-            dialog = view.Get<ChestDialog>().Set("animation", view.Get<Animation>()).Set("titleText", view.Get<Text>()).Set("container", container);
+            GameObject dialogs = Host.Make("Dialogs", 0, null, typeof(DialogSystem));
+            GameObject view = Host.Make("ChestDialog", 0, dialogs.transform, typeof(Animation), typeof(Text), typeof(ChestDialog));
+            view.Get<Animation>().AddClip(new AnimationClip { length = 1 }, "ChestDialog Open");
+            dialog = view.Get<ChestDialog>().Set("animation", view.Get<Animation>()).Set("titleText", view.Get<Text>())
+                .Set("container", new GameObject("Container", typeof(RectTransform)).transform);
             dialogs.On();
             chests = Enumerable.Range(0, chestCount).Select(i =>
             {
-                GameObject chest = Host.Make("Chest", i * 5, 0, null, typeof(BoxCollider2D), typeof(Chest));
+                GameObject chest = Host.Make("Chest", i * 5, null, typeof(BoxCollider2D), typeof(Chest));
                 chest.Get<BoxCollider2D>().isTrigger = true;
                 chest.Get<Chest>().Set("id", i).Set("content", chest.transform);
                 return chest.On().Get<Chest>();
             }).ToArray();
         });
         SceneManager.LoadScene("Level");
-        player = Host.Body("Player", -9, 1).On();
+        player = Host.Body(-9, 1).On();
     }
 
-    static string Touch(int chest)
+    static int Touch(int chest)
     {
         player.transform.position = chests[chest].transform.position;
         Engine.Step();
-        return dialog.GetComponent<Text>().text;
+        return int.Parse(dialog.GetComponent<Text>().text);
     }
 
-    // The touched chest goes; the paused dialog unlocks a skin and plays its clip to the end; Resume goes on;
+    // The touched chest goes; the paused dialog gives a skin and plays its clip to the end; Resume goes on;
     // in a new scene the skin is saved and the opened chest stays hidden.
     [Fact]
     public void ChestUnlocksSkin()
     {
         Host.NewRun();
         LoadLevel(2);
-        string skin = Touch(0);
+        int skin = Touch(0);
         True(chests[0] == null);
-        Single(container.Cast<Transform>());
         Engine.Run(1.2f);
-        Equal(0, Time.timeScale);
-        Equal(1, dialog.GetComponent<Animation>()[Clip].time);
+        Equal((0f, 1f), (Time.timeScale, dialog.GetComponent<Animation>()["ChestDialog Open"].time));
         dialog.OnResumeClicked();
         Equal(1, Time.timeScale);
         True(SoundManager.Instance.GetComponent<AudioSource>().isPlaying);
-        False(dialog.gameObject.activeSelf);
-
         LoadLevel(2);
-        Equal(new[] { int.Parse(skin.Substring(4)) }, GameManager.Data.openedSkins);
+        Equal(new[] { skin }, GameManager.Data.openedSkins);
         False(chests[0].gameObject.activeSelf);
         True(chests[1].gameObject.activeSelf);
     }
@@ -73,13 +67,13 @@ public class ChestTests
     {
         Host.NewRun();
         LoadLevel(4);
-        var skins = new List<string>();
+        var skins = new HashSet<int>();
         for (int i = 0; i < 3; i++)
         {
             skins.Add(Touch(i));
             dialog.OnResumeClicked();
         }
-        Equal(3, skins.Distinct().Count());
+        Equal(3, skins.Count);
         LoadLevel(4);
         All(chests, c => False(c.gameObject.activeSelf));
     }

@@ -1,21 +1,21 @@
 public class CoinTests
 {
-    // A player through two coins of the example's level: both gone, an effect at each, and two coins mailed.
+    // The player through two coins of the example's level: both gone, an effect at each, two coins mailed.
     [Fact]
     public void CoinsCollected()
     {
         Host.NewRun();
         Program.BuildGenerator(7);
-        GameObject effect = Host.Make("CoinEffect", 0, 0, Host.Make("Prefabs").transform, typeof(ParticleSystem), typeof(AutoDestroy)).On();
+        GameObject effect = Host.Make("CoinEffect", 0, Host.Make("Prefabs").transform, typeof(ParticleSystem), typeof(AutoDestroy)).On();
         effect.Get<AutoDestroy>().Set("delay", 1f);
-        Host.Make("Root", 0, 0, null, typeof(Root), typeof(SceneEffects)).On().Get<SceneEffects>().Set("coinParticlePfb", effect.Get<ParticleSystem>());
-        GameObject player = Object.FindObjectOfType<PlayerHealth>().gameObject;
-        player.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
+        Host.Make("Root", 0, null, typeof(Root), typeof(SceneEffects)).On().Get<SceneEffects>().Set("coinParticlePfb", effect.Get<ParticleSystem>());
+        Transform player = Object.FindObjectOfType<PlayerHealth>().transform;
+        player.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
         Coin[] coins = Object.FindObjectsOfType<Coin>().Take(2).ToArray();
         var places = new List<Vector3>();
         foreach (Coin coin in coins)
         {
-            places.Add(player.transform.position = coin.transform.position);
+            places.Add(player.position = coin.transform.position);
             Engine.Step();
         }
         True(coins.All(c => c == null));

@@ -1,43 +1,36 @@
 public class EnemyTests
 {
-    static GameObject Player(float x) => Host.Body("Player", x, 1, typeof(PlayerHealth)).On();
-
-    // Puts a body at distance ahead of the way the enemy faces.
+    // Puts a body a distance ahead of the way the enemy faces.
     static void Ahead(GameObject body, Transform enemy, float distance) =>
         body.transform.position = enemy.position + new Vector3(distance * enemy.localScale.x, 0);
 
-    // Turns at each wall; runs at a player in view, calms down inertiaTime after; its touch kills, with particles and a shake.
+    // Turns at each wall; runs at a player in view and calms down inertiaTime after; its touch kills, with particles and a shake.
     [Fact]
     public void BadHeadPatrolsChasesKills()
     {
         Host.NewRun();
         Host.Wall(-4, 0, 1, 2);
         Host.Wall(4, 0, 1, 2);
-        CameraFollow camera = Host.Make("Camera", 0, 0, null, typeof(CameraFollow)).On().Get<CameraFollow>();
-        GameObject player = Player(50);
+        Transform camera = Host.Make("Camera", 0, null, typeof(CameraFollow)).On().transform;
+        GameObject player = Host.Body(50, 1, typeof(PlayerHealth)).On();
         int deaths = 0;
         player.Get<PlayerHealth>().OnDie += () => deaths++;
-        GameObject enemy = Host.Body("BadHead", 0, 4, typeof(ForwardChecker), typeof(FieldDetector), typeof(DamageDealer), typeof(ParticleSystem), typeof(BadHead), typeof(BadHeadParticles));
-        GameObject signal = Host.Make("Signal", 0, 0, enemy.transform, typeof(Signal));
+        GameObject enemy = Host.Body(0, 4, typeof(ForwardChecker), typeof(FieldDetector), typeof(DamageDealer), typeof(ParticleSystem), typeof(BadHead), typeof(BadHeadParticles));
+        GameObject signal = Host.Make("Signal", 0, enemy.transform, typeof(Signal));
         enemy.Get<BoxCollider2D>().isTrigger = true;
         enemy.Get<ForwardChecker>().obstacleMask = 1 << 3;
-        enemy.Get<DamageDealer>().targetMask = 1 << 1;
-        enemy.Get<FieldDetector>().targetMask = 1 << 1;
-        ParticleSystem particles = enemy.Get<ParticleSystem>();
-        particles.playOnAwake = false;
-        enemy.Get<BadHeadParticles>().attackParticle = particles;
-        enemy.On();
-        Transform head = enemy.transform;
+        enemy.Get<DamageDealer>().targetMask = enemy.Get<FieldDetector>().targetMask = 1 << 1;
+        enemy.Get<ParticleSystem>().playOnAwake = false;
+        enemy.Get<BadHeadParticles>().attackParticle = enemy.Get<ParticleSystem>();
+        Transform head = enemy.On().transform;
 
         Engine.Run(4);
         True(head.localScale.x < 0);
         Engine.Run(6);
         True(head.localScale.x > 0);
         Ahead(player, head, 3);
-        Engine.Step();
-        True(signal.activeSelf);
         Engine.Run(0.2f);
-        True(enemy.Get<Rigidbody2D>().velocity.x > 2);
+        True(signal.activeSelf && enemy.Get<Rigidbody2D>().velocity.x > 2);
         Ahead(player, head, 50);
         Engine.Run(0.5f);
         True(signal.activeSelf);
@@ -46,7 +39,7 @@ public class EnemyTests
         Ahead(player, head, 0);
         Engine.Step();
         Equal(1, deaths);
-        True(particles.isPlaying && camera.transform.position != Vector3.zero);
+        True(enemy.Get<ParticleSystem>().isPlaying && camera.position != Vector3.zero);
     }
 
     // Turns at both edges of its platform; a wall hides the player from its ray; then it runs at the player.
@@ -55,14 +48,12 @@ public class EnemyTests
     {
         Host.NewRun();
         Host.Wall(0, -1, 4, 1);
-        GameObject player = Player(50);
-        GameObject enemy = Host.Body("BadSlider", 0, 4, typeof(HorizontalChecker), typeof(RayDetector), typeof(ForwardChecker), typeof(SpriteSwitcher), typeof(BadSlider));
-        GameObject signal = Host.Make("Signal", 0, 0, enemy.transform, typeof(Signal));
-        enemy.Get<HorizontalChecker>().groundMask = 1 << 3;
+        GameObject player = Host.Body(50, 1).On();
+        GameObject enemy = Host.Body(0, 4, typeof(HorizontalChecker), typeof(RayDetector), typeof(ForwardChecker), typeof(SpriteSwitcher), typeof(BadSlider));
+        GameObject signal = Host.Make("Signal", 0, enemy.transform, typeof(Signal));
+        enemy.Get<HorizontalChecker>().groundMask = enemy.Get<RayDetector>().obstacleMask = 1 << 3;
         enemy.Get<RayDetector>().targetMask = 1 << 1;
-        enemy.Get<RayDetector>().obstacleMask = 1 << 3;
-        enemy.On();
-        Transform slider = enemy.transform;
+        Transform slider = enemy.On().transform;
 
         Engine.Run(1);
         True(slider.localScale.x < 0);
@@ -72,11 +63,9 @@ public class EnemyTests
         Ahead(player, slider, 3);
         Engine.Step();
         False(signal.activeSelf);
-        wall.gameObject.SetActive(false);
-        Engine.Step();
-        True(signal.activeSelf);
+        wall.enabled = false;
         Engine.Run(0.3f);
-        True(Mathf.Abs(enemy.Get<Rigidbody2D>().velocity.x) > 4);
+        True(signal.activeSelf && Mathf.Abs(enemy.Get<Rigidbody2D>().velocity.x) > 4);
     }
 
     // A target behind the detector's back, or behind a wall, is not seen.
@@ -84,8 +73,8 @@ public class EnemyTests
     public void FieldDetectorViewAngleAndWalls()
     {
         Host.NewRun();
-        GameObject player = Player(2);
-        FieldDetector detector = Host.Body("Detector", 0, 0, typeof(FieldDetector)).Get<FieldDetector>();
+        GameObject player = Host.Body(2, 1).On();
+        FieldDetector detector = Host.Make("Detector", 0, null, typeof(FieldDetector)).Get<FieldDetector>();
         detector.targetMask = 1 << 1;
         detector.obstacleMask = 1 << 3;
         detector.gameObject.On();

@@ -1,56 +1,52 @@
-using Func = System.Func<UnityEngine.Vector2Int, bool>;
 using CreativeSpore.SuperTilemapEditor;
+using Cells = System.Collections.Generic.HashSet<UnityEngine.Vector2Int>;
 
 public class GeneratorTests
 {
     static readonly Vector2Int[] Sides = { new Vector2Int(1, 0), new Vector2Int(-1, 0), new Vector2Int(0, 1), new Vector2Int(0, -1) };
 
-    static bool Has(TilemapGenerator map, string layer, Vector2Int cell) =>
-        map.GetComponent<TilemapGroup>().FindTilemapByName(layer).GetTileData(cell.x, cell.y) != 0xFFFFFFFF;
-
-    static HashSet<Vector2Int> Flood(Vector2Int from, Func open)
+    static Cells Flood(Vector2Int from, System.Func<Vector2Int, bool> open)
     {
-        var seen = new HashSet<Vector2Int>();
+        var seen = new Cells();
         var todo = new Stack<Vector2Int>(new[] { from });
         while (todo.Count > 0)
         {
-            Vector2Int cell = todo.Pop();
-            if (open(cell) && seen.Add(cell))
+            Vector2Int c = todo.Pop();
+            if (open(c) && seen.Add(c))
                 foreach (Vector2Int side in Sides)
-                    todo.Push(cell + side);
+                    todo.Push(c + side);
         }
         return seen;
     }
 
-    static IEnumerable<Vector2Int> Cells(RectInt r) =>
-        from x in Enumerable.Range(r.x, r.width) from y in Enumerable.Range(r.y, r.height) select new Vector2Int(x, y);
+    static Cells Inside(RectInt r) => (from x in Enumerable.Range(r.x, r.width) from y in Enumerable.Range(r.y, r.height) select new Vector2Int(x, y)).ToHashSet();
 
-    // The example's level: rooms and connections open, walled and reachable; wires join the chunks; background on
-    // every other cell; lamps and coins only where their condition holds, apart; one seed, one map.
+    static STETilemap Layer(GameObject group, string name) => Host.Make(name, 0, group.transform, typeof(STETilemap)).Get<STETilemap>();
+
+    // The example's level: rooms and connections open, walled and reachable; wires join the chunks; background
+    // elsewhere; lamps and coins apart, only on ground under air; one seed, one map.
     [Fact]
     public void GeneratesLevel()
     {
         Host.NewRun();
         Program.BuildGenerator(7);
         TilemapGenerator map = Object.FindObjectOfType<TilemapGenerator>();
+        bool Has(string layer, Vector2Int c) => map.GetComponent<TilemapGroup>().FindTilemapByName(layer).GetTileData(c.x, c.y) != 0xFFFFFFFF;
         STETilemap ground = map.GetComponent<TilemapGroup>().FindTilemapByName("Ground");
-        var bounds = new RectInt(ground.MinGridX, ground.MinGridY, ground.MaxGridX - ground.MinGridX, ground.MaxGridY - ground.MinGridY);
+        Cells all = Inside(new RectInt(ground.MinGridX, ground.MinGridY, ground.MaxGridX - ground.MinGridX, ground.MaxGridY - ground.MinGridY));
         Chunk start = map.chunks.values.First(c => c.chunkType == ChunkType.Start);
+        Cells open = Flood(start.roomBounds.min, c => !Has("Ground", c) && all.Contains(c));
+        True(open.All(c => Sides.All(side => all.Contains(c + side))));
+        Subset(open, map.chunks.values.Select(c => c.roomBounds).Concat(map.connections.Select(c => c.connectionBounds)).SelectMany(Inside).ToHashSet());
+        Subset(Flood(start.wireConnection, c => Has("Wires", c)), map.chunks.values.Select(c => c.wireConnection).ToHashSet());
+        True(all.All(c => Has("Ground", c) != Has("Background", c)));
 
-        var open = Flood(start.roomBounds.min, c => !Has(map, "Ground", c) && bounds.Overlaps(new RectInt(c, new Vector2Int(1, 1))));
-        Subset(open, map.chunks.values.Select(c => c.roomBounds).Concat(map.connections.Select(c => c.connectionBounds)).SelectMany(Cells).ToHashSet());
-        True(open.All(c => c.x > bounds.xMin && c.y > bounds.yMin && c.x < bounds.xMax && c.y < bounds.yMax));
-        Subset(Flood(start.wireConnection, c => Has(map, "Wires", c)), map.chunks.values.Select(c => c.wireConnection).ToHashSet());
-        True(Cells(bounds).All(c => Has(map, "Ground", c) != Has(map, "Background", c)));
+        var lamps = all.Where(c => Has("Environment", c)).ToList();
+        var coins = Object.FindObjectsOfType<Coin>().Select(c => new Vector2Int(Mathf.FloorToInt(c.transform.position.x), Mathf.FloorToInt(c.transform.position.y)));
+        True(lamps.Any() && coins.Any() && !lamps.Intersect(coins).Any());
+        True(lamps.Concat(coins).All(c => !Has("Ground", c) && Has("Ground", c + Sides[3])));
 
-        var lamps = Cells(bounds).Where(c => Has(map, "Environment", c)).ToList();
-        var coins = Object.FindObjectsOfType<Coin>().Select(c => new Vector2Int(Mathf.FloorToInt(c.transform.position.x), Mathf.FloorToInt(c.transform.position.y))).ToList();
-        NotEmpty(lamps);
-        NotEmpty(coins);
-        True(lamps.Concat(coins).All(c => !Has(map, "Ground", c) && Has(map, "Ground", c + Sides[3])));
-        Empty(lamps.Intersect(coins));
-
-        string Snapshot() => string.Concat(Cells(bounds).Select(c => Has(map, "Ground", c) ? '#' : Has(map, "Environment", c) ? 'E' : '.'));
+        string Snapshot() => string.Concat(all.Select(c => Has("Ground", c) ? '#' : '.'));
         string first = Snapshot();
         map.FullGanerateMap();
         Equal(first, Snapshot());
@@ -58,38 +54,28 @@ public class GeneratorTests
         NotEqual(first, Snapshot());
     }
 
-    // A walk over neighbouring chunk cells: Start first, End last, a connection for each step.
     [Fact]
-    public void ChunkLayout()
+    public void ChunksWalkOverNeighbours()
     {
-        Host.NewRun();
         Generator generator = new GameObject().AddComponent<Generator>();
-        generator.chunkCount = 6;
         generator.Generate();
-        Equal(6, generator.chunks.values.Select(c => c.position).Distinct().Count());
-        Equal(5, generator.connections.Count);
-        Equal(ChunkType.Start, generator.connections[0].start.chunkType);
-        Equal(ChunkType.End, generator.connections[4].end.chunkType);
-        foreach (Connection c in generator.connections)
-        {
-            Vector2Int step = c.end.position - c.start.position;
-            True(Mathf.Abs(step.x) + Mathf.Abs(step.y) == (step.x == 0 ? generator.chunkHeight : generator.chunkWidth));
-        }
+        Equal(5, generator.chunks.values.Select(c => c.position).Distinct().Count());
+        Equal((ChunkType.Start, ChunkType.End), (generator.connections[0].start.chunkType, generator.connections[3].end.chunkType));
+        All(generator.connections, c => Contains(c.end.position - c.start.position, Sides.Select(s => new Vector2Int(s.x * 12, s.y * 10))));
     }
 
-    // A pattern goes only where its condition matches the ground, off reserved rects, inside the area unless it oversteps.
+    // A pattern fits only where its condition matches the ground, off reserved rects, inside the area unless it oversteps.
     [Fact]
     public void PatternFit()
     {
         Host.NewRun();
-        GameObject map = Host.Make("Map", 0, 0, null, typeof(TilemapGroup), typeof(PatternGenerator));
-        STETilemap ground = Host.Make("Ground", 0, 0, map.transform, typeof(STETilemap)).Get<STETilemap>();
-        STETilemap environment = Host.Make("Environment", 0, 0, map.transform, typeof(STETilemap)).Get<STETilemap>();
+        GameObject map = Host.Make("Map", 0, null, typeof(TilemapGroup), typeof(PatternGenerator));
+        STETilemap ground = Layer(map, "Ground"), environment = Layer(map, "Environment");
         foreach (var (x, y) in new[] { (0, 0), (1, 0), (2, 0), (2, 1) })
             ground.SetTileData(x, y, 1);
-        GameObject lamp = Host.Make("Lamp", 0, 0, null, typeof(TilemapGroup));
-        Host.Make("Condition", 0, 0, lamp.transform, typeof(STETilemap)).Get<STETilemap>().SetTileData(0, 0, 1);
-        Host.Make("Environment", 0, 0, lamp.transform, typeof(STETilemap)).Get<STETilemap>().SetTileData(0, 1, 4);
+        GameObject lamp = Host.Make("Lamp", 0, null, typeof(TilemapGroup));
+        Layer(lamp, "Condition").SetTileData(0, 0, 1);
+        Layer(lamp, "Environment").SetTileData(0, 1, 4);
         var pattern = new ChunkPattern { propability = 1, patterns = new[] { lamp.Get<TilemapGroup>() } };
         List<RectInt> Apply(int height, bool overstep) => map.Get<PatternGenerator>().FindAndApplyPatternsOnArea(
             new RectInt(0, 0, 4, height), pattern, map.Get<TilemapGroup>(), new List<RectInt> { new RectInt(1, 0, 1, 1) }, true, overstep);

@@ -8,7 +8,7 @@ using System.IO;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Builds objects as a scene file holds them: inactive until the test has set their fields and activates them.
+// Builds objects as a scene file holds them: inactive until the test has set their fields.
 // Layers: 1 player, 2 items, 3 walls, 4 enemies.
 static class Host
 {
@@ -19,21 +19,21 @@ static class Host
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
     }
 
-    public static GameObject Make(string name, float x = 0, float y = 0, Transform parent = null, params Type[] components)
+    public static GameObject Make(string name, float x = 0, Transform parent = null, params Type[] components)
     {
         GameObject go = new GameObject(name);
         go.SetActive(false);
         go.transform.SetParent(parent);
-        go.transform.localPosition = new Vector3(x, y);
+        go.transform.localPosition = new Vector3(x, 0);
         foreach (Type type in components)
             go.AddComponent(type);
         return go;
     }
 
-    // A moving body on a layer: a Rigidbody2D and a unit box.
-    public static GameObject Body(string name, float x, int layer, params Type[] components)
+    // A moving body: a Rigidbody2D and a unit box.
+    public static GameObject Body(float x, int layer, params Type[] components)
     {
-        GameObject go = Make(name, x, 0, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D) }.Concat(components).ToArray());
+        GameObject go = Make("Body", x, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D) }.Concat(components).ToArray());
         go.layer = layer;
         return go;
     }
@@ -46,13 +46,12 @@ static class Host
 
     public static T Get<T>(this GameObject go) => go.GetComponent<T>();
 
-    // A solid block of wall (layer 3).
     public static BoxCollider2D Wall(float x, float y, float width, float height)
     {
-        BoxCollider2D box = Make("Wall", x, y, null, typeof(BoxCollider2D)).Get<BoxCollider2D>();
-        box.gameObject.layer = 3;
-        box.size = new Vector2(width, height);
-        box.gameObject.On();
-        return box;
+        GameObject go = Make("Wall", x, null, typeof(BoxCollider2D));
+        go.transform.position = new Vector3(x, y);
+        go.layer = 3;
+        go.Get<BoxCollider2D>().size = new Vector2(width, height);
+        return go.On().Get<BoxCollider2D>();
     }
 }

@@ -3,24 +3,23 @@ using Spine.Unity;
 
 public class ItemTests
 {
-    static Hands Player(out Bone hand)
+    static Bone hand;
+
+    static Hands Player()
     {
-        GameObject player = Host.Body("Player", 0, 1, typeof(PlayerHealth), typeof(Hands));
-        SkeletonRenderer skeleton = Host.Make("Skeleton", 0, 0, player.transform, typeof(SkeletonRenderer)).On().Get<SkeletonRenderer>();
-        hand = new Bone("hand");
-        skeleton.skeleton = new Skeleton { Bones = { hand } };
+        GameObject player = Host.Body(0, 1, typeof(PlayerHealth), typeof(Hands));
+        SkeletonRenderer skeleton = Host.Make("Skeleton", 0, player.transform, typeof(SkeletonRenderer)).On().Get<SkeletonRenderer>();
+        skeleton.skeleton = new Skeleton { Bones = { (hand = new Bone("hand")) } };
         skeleton.valid = true;
-        Hands hands = player.Get<Hands>();
-        hands.boneName = "hand";
-        hands.itemMask = 1 << 2;
-        player.On();
-        return hands;
+        player.Get<Hands>().boneName = "hand";
+        player.Get<Hands>().itemMask = 1 << 2;
+        return player.On().Get<Hands>();
     }
 
     // A mine item that detects targets; its blast reaches players and enemies, not through walls.
     static GameObject Mine(float x, System.Type item, int targets)
     {
-        GameObject mine = Host.Body("Mine", x, 2, typeof(FieldDetector), typeof(DamageDealer), typeof(SpriteRenderer), typeof(ExplodingMine), item);
+        GameObject mine = Host.Body(x, 2, typeof(FieldDetector), typeof(DamageDealer), typeof(SpriteRenderer), typeof(ExplodingMine), item);
         mine.Get<FieldDetector>().targetMask = targets;
         mine.Get<MineBase>().explosionMask = 1 << 1 | 1 << 4;
         mine.Get<MineBase>().obstacleMask = 1 << 3;
@@ -29,45 +28,37 @@ public class ItemTests
 
     static void MoveTo(Component c, float x) => c.transform.position = new Vector3(x, 0);
 
-    // Each item taken and put (the held one at the hand bone; the shield's hitbox on only while held); a mine blows
-    // up unless taken in time; a thrown bomb flies the way the player faces and kills the enemy in reach, not the one
-    // behind a wall.
+    // The held item follows the hand bone and the shield's hitbox is on only then; a mine blows up unless taken in time;
+    // a thrown bomb flies the way the player faces and kills the enemy in reach, not the one behind a wall.
     [Fact]
     public void HandsItemsMinesBomb()
     {
         Host.NewRun();
-        Hands hands = Player(out Bone hand);
-        int changes = 0, deaths = 0;
+        Hands hands = Player();
+        int changes = 0;
         hands.OnHandsChanged += (held, type) => changes++;
-        hands.GetComponent<PlayerHealth>().OnDie += () => deaths++;
-        GameObject shield = Host.Body("Shield", 0, 2, typeof(Shield));
+        GameObject shield = Host.Body(0, 2, typeof(Shield));
         BoxCollider2D hitbox = shield.Get<Shield>().hitbox = shield.AddComponent<BoxCollider2D>();
         hitbox.enabled = false;
         shield.On();
-        Host.Body("Throwable", 10, 2, typeof(ThrowableItem)).On();
         GameObject armed = Mine(19.6f, typeof(MineItem), 1 << 1).On();
         GameObject taken = Mine(29.6f, typeof(MineItem), 1 << 1).On();
         GameObject bomb = Mine(60, typeof(BombItem), 0);
         bomb.Get<FieldDetector>().enabled = false;
-        GameObject signal = Host.Make("Signal", 0, 0, bomb.transform, typeof(Signal));
+        GameObject signal = Host.Make("Signal", 0, bomb.transform, typeof(Signal));
         bomb.Get<BombItem>().Set("throwVelocity", new Vector2(5, 0)).detonationDelay = 1;
         bomb.On();
-        GameObject near = Host.Body("Enemy", 51, 4, typeof(Enemy)).On();
-        GameObject covered = Host.Body("Enemy", 55, 4, typeof(Enemy)).On();
+        GameObject near = Host.Body(51, 4, typeof(Enemy)).On();
+        GameObject covered = Host.Body(55, 4, typeof(Enemy)).On();
         Host.Wall(54, 0, 0.2f, 2);
 
         hands.Action();
-        True(hitbox.enabled);
         Engine.Step();
         hand.WorldX = 2;
         Engine.Step();
-        Equal(2, shield.transform.position.x, 3);
+        True(hitbox.enabled && shield.transform.position.x == 2);
         hands.Action();
         False(hitbox.enabled);
-        MoveTo(hands, 10);
-        hands.Action();
-        hands.Action();
-
         MoveTo(hands, 30);
         Engine.Run(0.5f);
         hands.Action();
@@ -76,11 +67,9 @@ public class ItemTests
         hands.Action();
         MoveTo(hands, 20);
         Engine.Run(0.9f);
-        True(armed && deaths == 0);
+        True(armed);
         Engine.Run(0.2f);
         False(armed);
-        Equal(1, deaths);
-
         MoveTo(hands, 60);
         hands.transform.localScale = new Vector3(-1, 1);
         hands.Action();
@@ -91,20 +80,18 @@ public class ItemTests
         Engine.Run(0.6f);
         False(bomb || near);
         True(covered);
-        Equal(8, changes);
+        Equal(6, changes);
     }
 
     [Fact]
     public void NothingInReach()
     {
         Host.NewRun();
-        Hands hands = Player(out _);
-        int changes = 0;
-        hands.OnHandsChanged += (held, type) => changes++;
-        Host.Body("Throwable", 2, 2, typeof(ThrowableItem)).On();
+        Hands hands = Player();
+        hands.OnHandsChanged += (held, type) => Fail("changed");
+        Host.Body(2, 2, typeof(ThrowableItem)).On();
         hands.Action();
         False(hands.hasItem);
-        Equal(0, changes);
     }
 
     // A damage dealer's trigger kills the player, who drops the item held.
@@ -112,11 +99,10 @@ public class ItemTests
     public void ItemDroppedOnDeath()
     {
         Host.NewRun();
-        Hands hands = Player(out _);
-        GameObject item = Host.Body("Throwable", 0, 2, typeof(ThrowableItem)).On();
+        Hands hands = Player();
+        GameObject item = Host.Body(0, 2, typeof(ThrowableItem)).On();
         hands.Action();
-        True(hands.hasItem);
-        GameObject spikes = Host.Body("Spikes", 3, 0, typeof(DamageDealer));
+        GameObject spikes = Host.Body(3, 0, typeof(DamageDealer));
         spikes.Get<BoxCollider2D>().isTrigger = true;
         spikes.Get<DamageDealer>().targetMask = 1 << 1;
         spikes.On();

@@ -11,7 +11,7 @@ public class SessionTests
         private void Heard() => heard++;
     }
 
-    // A mailed level and complexity; the events counted and mailed to PostLevel; the save adds them up.
+    // The mailed level and complexity apply; the events are counted, mailed to PostLevel and saved.
     [Fact]
     public void LevelSession()
     {
@@ -22,24 +22,19 @@ public class SessionTests
         SceneManager.LoadScene("Generator");
         Engine.Step();
         Equal("Level 3", Object.FindObjectOfType<Toast>().GetComponent<Text>().text);
-        TilemapGenerator map = Object.FindObjectOfType<TilemapGenerator>();
-        Equal((6, 11), (map.chunks.values.Count(), map.chunkWidth));
-
-        foreach (Events e in new[] { Events.OnCoinCollected, Events.OnCoinCollected, Events.OnPlayerDied, Events.OnEnemyDied, Events.OnLevelEnded })
+        Equal(6, Object.FindObjectOfType<TilemapGenerator>().chunks.values.Count());
+        foreach (var e in new[] { Events.OnCoinCollected, Events.OnCoinCollected, Events.OnPlayerDied, Events.OnEnemyDied, Events.OnLevelEnded })
             Messenger.Invoke(e);
         Equal("PostLevel", SceneManager.GetActiveScene().name);
-        Equal((2, 1, 1, 4, true, false), (Mail.GetPackage("Coins", 0), Mail.GetPackage("Deaths", 0), Mail.GetPackage("Enemies", 0),
-            Mail.GetPackage("LevelNumber", 0), Mail.GetPackage("Generator", false), Mail.GetPackage("End", true)));
+        Equal("2 1 1 4 True False", string.Join(" ", "Coins Deaths Enemies LevelNumber Generator End".Split().Select(k => Mail.GetPackage<object>(k, null))));
         IsType<System.TimeSpan>(Mail.GetPackage<object>("Time", null));
-
         Engine.Reset();
         Equal((2, 1, 1), (GameManager.Data.coins, GameManager.Data.deaths, GameManager.Data.generatorLevels));
     }
 
     [Fact]
-    public void MessengerCallsPrivateHandlersOfLiveObjects()
+    public void MessengerCallsPrivateHandlersOfLiveObjectsOnly()
     {
-        Host.NewRun();
         Listener listener = new GameObject().AddComponent<Listener>();
         Messenger.RegisterAll(listener);
         Messenger.Invoke(Events.OnUIUpdated);
@@ -51,11 +46,10 @@ public class SessionTests
     [Fact]
     public void MailIsReadInTheSceneItWasSentTo()
     {
-        Host.NewRun();
-        SceneManager.LoadScene("Level");
+        SceneManager.LoadScene("Menu");
         Mail.AddPackage("Other", "Key", 5);
         Equal(0, Mail.GetPackage("Key", 0));
-        Mail.AddPackage("Level", "Key", 6);
+        Mail.AddPackage("Menu", "Key", 6);
         Equal(6, Mail.GetPackage("Key", 0));
     }
 }

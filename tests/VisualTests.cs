@@ -1,8 +1,8 @@
 public class VisualTests
 {
-    static readonly Vector3 Offset = new Vector3(0, 0, -1), Point = new Vector3(0, 9);
+    static readonly Vector3 Point = new Vector3(0, 9);
 
-    static T Make<T>() where T : Component => Host.Make(typeof(T).Name, 0, 0, null, typeof(T)).On().Get<T>();
+    static T Make<T>() where T : Component => Host.Make(typeof(T).Name, 0, null, typeof(T)).On().Get<T>();
 
     static bool Near(Component c, Vector3 p, float error = 0.01f) => Vector3.Distance(c.transform.position, p) < error;
 
@@ -15,25 +15,23 @@ public class VisualTests
         target.velocity = new Vector2(1, 0);
         CameraFollow camera = Make<CameraFollow>();
         camera.dump = 5;
-        camera.offset = Offset;
         camera.target = target.transform;
         camera.Compete();
         camera.ComeImmediately(1);
         Engine.Run(4);
-        Vector3 followed = target.transform.position + Offset;
-        True(Near(camera, followed, 0.3f));
+        True(Near(camera, target.transform.position, 0.3f));
         target.velocity = Vector2.zero;
         Engine.Run(2);
         camera.Shake(1);
         Engine.Run(0.2f);
-        False(Near(camera, followed));
+        False(Near(camera, target.transform.position));
         Engine.Run(2);
-        True(Near(camera, followed));
+        True(Near(camera, target.transform.position));
         camera.ShowPoint(Point, 1, 1);
         Engine.Run(1.5f);
         True(Near(camera, Point));
         Engine.Run(3);
-        True(Near(camera, followed));
+        True(Near(camera, target.transform.position));
     }
 
     // Moves by the offset and shakes, then rests with the shake axis back at its base.
@@ -42,19 +40,17 @@ public class VisualTests
     {
         Host.NewRun();
         CameraControl control = Make<CameraControl>();
-        Transform shake = new GameObject("ShakeAxis").transform;
-        shake.SetParent(control.transform);
-        shake.localPosition = Point;
         control.MainAxis = control.transform;
-        control.ShakeAxis = shake;
+        control.ShakeAxis = new GameObject().transform;
+        control.ShakeAxis.localPosition = Point;
         Engine.Step();
         control.Move(3, 4);
         control.Shake(0.5f, 4, 20);
         Engine.Step();
-        NotEqual(Point, shake.localPosition);
+        NotEqual(Point, control.ShakeAxis.localPosition);
         Engine.Run(3);
         True(Near(control, new Vector3(3, 4)));
-        Equal(Point, shake.localPosition);
+        Equal(Point, control.ShakeAxis.localPosition);
         False(control.enabled);
     }
 
@@ -64,12 +60,11 @@ public class VisualTests
     {
         Host.NewRun();
         GameManager.Data.settings.distortion = false;
-        GameObject go = Host.Make("Camera", 0, 0, null, typeof(Distortion), typeof(DistortionController));
+        GameObject go = Host.Make("Camera", 0, null, typeof(Distortion), typeof(DistortionController));
         Distortion distortion = go.Get<Distortion>();
         distortion.distortionShader = new Shader();
         distortion.distortionSettings = new DistortionSettings { aberrationIntensity = 2, vignetteIntensity = 3 };
         go.On();
-        Engine.Step();
         False(distortion.enabled);
         GameManager.Data.settings.distortion = true;
         Messenger.Invoke(Events.OnSettingsUpdated);
