@@ -10,12 +10,12 @@ namespace UnityEngine;
 
 public static class Engine
 {
+    const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
     internal static readonly List<GameObject> objects = new List<GameObject>();
     internal static readonly List<(MonoBehaviour target, string name, float time)> invokes = new List<(MonoBehaviour, string, float)>();
     static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
-    static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+    static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
     static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-    static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
     internal static string activeScene = "";
 
     // What a scene file holds: the host writes a serialized field, private ones included.
@@ -25,8 +25,8 @@ public static class Engine
         return target;
     }
 
-    static IEnumerable<FieldInfo> Fields(Type type) => type == typeof(Object) ? new FieldInfo[0] : Fields(type.BaseType)
-        .Concat(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+    static IEnumerable<FieldInfo> Fields(Type type) =>
+        type == typeof(Object) ? new FieldInfo[0] : Fields(type.BaseType).Concat(type.GetFields(Members));
 
     // As Unity's serializer does, a new component's serialized arrays are empty and its serializable classes made.
     internal static void Deserialize(Component c)
@@ -54,24 +54,17 @@ public static class Engine
         Time.deltaTime = deltaTime * Time.timeScale;
         Time.time += Time.deltaTime;
         Time.frameCount++;
-
-        foreach (Behaviour b in Running())
+        foreach (Behaviour b in Running().Where(b => !b.started))
         {
-            if (!b.started && b.isActiveAndEnabled && !b.IsDead)
-            {
-                b.started = true;
-                Send(b, "Start");
-            }
+            b.started = true;
+            Send(b, "Start");
         }
         Broadcast("FixedUpdate");
-        foreach (Rigidbody2D body in Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody2D>()).ToList())
-        {
-            if (!body.isKinematic)
-                body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-        }
+        foreach (Rigidbody2D body in Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody2D>()).Where(b => !b.isKinematic))
+            body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
         Triggers();
         Broadcast("Update");
-        foreach (MonoBehaviour b in Live().SelectMany(go => go.GetComponents<MonoBehaviour>()).ToList())
+        foreach (MonoBehaviour b in Live().SelectMany(go => go.GetComponents<MonoBehaviour>()))
         {
             foreach (Coroutine c in b.coroutines.ToList())
             {
@@ -97,96 +90,73 @@ public static class Engine
     // Destroys every object and sets time back, as a new run of the program would have it.
     public static void Reset()
     {
-        foreach (GameObject go in objects.ToList())
-            DestroyNow(go);
+        objects.ToList().ForEach(DestroyNow);
         invokes.Clear();
         destroys.Clear();
-        touching.Clear();
         activeScene = "";
         Time.time = 0;
         Time.timeScale = 1;
     }
 
-    internal static IEnumerable<GameObject> Live() => objects.Where(go => !go.destroyed).ToList();
+    internal static List<GameObject> Live() => objects.Where(go => !go.destroyed).ToList();
 
-    static List<Behaviour> Running() =>
-        Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Behaviour>()).ToList();
+    static IEnumerable<Behaviour> Running() =>
+        Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Behaviour>()).Where(b => b.isActiveAndEnabled && !b.IsDead);
 
     static void Broadcast(string message, params object[] args)
     {
-        foreach (Behaviour b in Running())
+        foreach (Behaviour b in Running().Where(b => b.started).ToList())
         {
-            if (b.started && b.isActiveAndEnabled && !b.IsDead)
+            if (b.isActiveAndEnabled && !b.IsDead)
                 Send(b, message, args);
         }
     }
 
-    internal static MethodInfo FindMethod(Type type, string name)
-    {
-        if (!methods.TryGetValue((type, name), out MethodInfo method))
-        {
-            for (Type t = type; t != null && method == null; t = t.BaseType)
-                method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            methods[(type, name)] = method;
-        }
-        return method;
-    }
+    internal static MethodInfo FindMethod(Type type, string name) =>
+        type == null ? null : type.GetMethod(name, Members) ?? FindMethod(type.BaseType, name);
 
     static void Send(Component c, string message, params object[] args)
     {
         MethodInfo method = FindMethod(c.GetType(), message);
-        if (method == null)
-            return;
-        method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
+        method?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
     }
 
     internal static void Advance(MonoBehaviour owner, Coroutine c)
     {
         c.lastFrame = Time.frameCount;
         if (!c.routine.MoveNext())
-        {
             owner.coroutines.Remove(c);
-            return;
-        }
         c.waitUntil = c.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
     }
 
     // Awake, then OnEnable or OnDisable, as a component's object and its own enabled flag say.
     internal static void Activate(Component c)
     {
-        if (c.IsDead || !c.gameObject.activeInHierarchy)
-        {
-            if (c is Behaviour off && off.enableSent)
-            {
-                off.enableSent = false;
-                (off as MonoBehaviour)?.coroutines.Clear();
-                Send(off, "OnDisable");
-            }
-            return;
-        }
-        if (!c.awoken)
+        bool active = !c.IsDead && c.gameObject.activeInHierarchy;
+        if (active && !c.awoken)
         {
             c.awoken = true;
             Send(c, "Awake");
         }
-        if (c is Behaviour b && !c.IsDead && b.isActiveAndEnabled != b.enableSent)
+        if (c is Behaviour b && (active && !c.IsDead && b.isActiveAndEnabled) != b.enableSent)
         {
             b.enableSent = !b.enableSent;
+            if (!b.enableSent)
+                (b as MonoBehaviour)?.coroutines.Clear();
             Send(b, b.enableSent ? "OnEnable" : "OnDisable");
         }
     }
 
     internal static void ActivationChanged(GameObject go, bool was)
     {
-        if (was != go.activeInHierarchy)
-        {
-            foreach (Component c in go.components.ToList())
-                Activate(c);
-            foreach (Transform child in go.transform.children.ToList())
-                ActivationChanged(child.gameObject, was && child.gameObject.activeSelf);
-        }
+        if (was == go.activeInHierarchy)
+            return;
+        go.components.ToList().ForEach(Activate);
+        foreach (Transform child in go.transform.children.ToList())
+            ActivationChanged(child.gameObject, was && child.gameObject.activeSelf);
     }
 
+    // A copy of original's object and its children, whose references inside the copied hierarchy point at the copies.
     internal static T Clone<T>(T original, Transform parent, Action<Transform> place) where T : Object
     {
         GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -196,11 +166,8 @@ public static class Engine
         place(copy.transform);
         foreach (Component c in map.Values.OfType<Component>())
         {
-            foreach (FieldInfo f in Fields(c.GetType()))
-            {
-                if (f.GetValue(c) is Object value && map.TryGetValue(value, out Object mapped))
-                    f.SetValue(c, mapped);
-            }
+            foreach (FieldInfo f in Fields(c.GetType()).Where(f => f.GetValue(c) is Object value && map.ContainsKey(value)))
+                f.SetValue(c, map[(Object)f.GetValue(c)]);
         }
         copy.SetActive(source.activeSelf);
         return (T)map[original];
@@ -233,11 +200,7 @@ public static class Engine
         return copy;
     }
 
-    internal static void Destroy(Object obj, float t)
-    {
-        if (!(obj is null))
-            destroys.Add((obj, Time.time + t));
-    }
+    internal static void Destroy(Object obj, float t) => destroys.Add((obj, Time.time + t));
 
     internal static void DestroyNow(Object obj)
     {
@@ -245,26 +208,20 @@ public static class Engine
             return;
         if (obj is GameObject go)
         {
-            foreach (Transform child in go.transform.children.ToList())
-                DestroyNow(child.gameObject);
+            go.transform.children.ToList().ForEach(child => DestroyNow(child.gameObject));
             go.SetActive(false);
             go.destroyed = true;
             go.transform.parent?.children.Remove(go.transform);
             objects.Remove(go);
-            foreach (Component c in go.components.ToList())
-                DestroyNow(c);
-            return;
+            go.components.ToList().ForEach(DestroyNow);
         }
-        if (obj is Behaviour b && b.enableSent)
+        else if (obj is Component c)
         {
-            b.enableSent = false;
-            Send(b, "OnDisable");
-        }
-        if (obj is Component component)
-        {
-            if (component.awoken)
-                Send(component, "OnDestroy");
-            component.gameObject.components.Remove(component);
+            c.destroyed = true;
+            Activate(c);
+            if (c.awoken)
+                Send(c, "OnDestroy");
+            c.gameObject.components.Remove(c);
         }
         obj.destroyed = true;
     }
@@ -279,36 +236,31 @@ public static class Engine
 
     internal static void LoadScene(string name)
     {
-        foreach (GameObject go in objects.Where(go => go.transform.parent == null && !go.keepOnLoad).ToList())
-            DestroyNow(go);
+        objects.Where(go => go.transform.parent == null && !go.keepOnLoad).ToList().ForEach(DestroyNow);
         activeScene = name;
         if (scenes.TryGetValue(name, out Action build))
             build();
     }
 
+    // OnTriggerEnter2D to both sides when two boxes start to overlap, one a trigger and at least one on a body.
     static void Triggers()
     {
-        List<Collider2D> colliders = Physics2D.Colliders().ToList();
+        List<Collider2D> colliders = Physics2D.Colliders();
         var now = new HashSet<(Collider2D, Collider2D)>();
-        for (int i = 0; i < colliders.Count; i++)
+        foreach (Collider2D a in colliders)
         {
-            for (int j = i + 1; j < colliders.Count; j++)
+            foreach (Collider2D b in colliders.SkipWhile(c => c != a).Skip(1))
             {
-                Collider2D a = colliders[i], b = colliders[j];
-                if ((a.isTrigger || b.isTrigger) && (a.attachedRigidbody != null || b.attachedRigidbody != null)
-                    && a.attachedRigidbody != b.attachedRigidbody && a.Overlaps(b))
-                {
+                if ((a.isTrigger || b.isTrigger) && a.attachedRigidbody != b.attachedRigidbody && a.Overlaps(b))
                     now.Add((a, b));
-                }
             }
         }
-        foreach (var (a, b) in now.Except(touching).ToList())
+        foreach (var (a, b) in now.Except(touching))
         {
             Enter(a, b);
             Enter(b, a);
         }
-        touching.Clear();
-        touching.UnionWith(now);
+        touching = now;
     }
 
     static void Enter(Collider2D self, Collider2D other)

@@ -41,8 +41,6 @@ public class Object
     public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
     public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, true);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-        Instantiate(original, position, rotation, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
     {
         return Engine.Clone(original, parent, t =>

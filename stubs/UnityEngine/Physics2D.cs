@@ -45,9 +45,6 @@ public class BoxCollider2D : Collider2D
 public struct RaycastHit2D
 {
     public Collider2D collider;
-    public Vector2 point;
-    public float distance;
-    public Transform transform => collider?.transform;
     public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 }
 
@@ -56,54 +53,27 @@ public static class Physics2D
     public static bool queriesStartInColliders = true;
     public static bool queriesHitTriggers = true;
 
-    internal static IEnumerable<Collider2D> Colliders() =>
+    internal static List<Collider2D> Colliders() =>
         Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
 
     static IEnumerable<Collider2D> Query(int layerMask) =>
         Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && (queriesHitTriggers || !c.isTrigger));
 
-    public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1)
-    {
-        return Query(layerMask).Where(c =>
-        {
-            Vector2 nearest = new Vector2(Mathf.Clamp(point.x, c.Min.x, c.Max.x), Mathf.Clamp(point.y, c.Min.y, c.Max.y));
-            return Vector2.Distance(nearest, point) <= radius;
-        }).ToArray();
-    }
+    public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1) => Query(layerMask)
+        .Where(c => Vector2.Distance(new Vector2(Mathf.Clamp(point.x, c.Min.x, c.Max.x), Mathf.Clamp(point.y, c.Min.y, c.Max.y)), point) <= radius).ToArray();
 
-    public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = -1) =>
-        OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
+    public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = -1) => OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
 
-    public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1)
+    // Walks the ray in steps of a hundredth of a unit (at most 100 units) to the first box it enters.
+    public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = 100, int layerMask = -1)
     {
-        direction = direction.normalized;
-        RaycastHit2D best = new RaycastHit2D { distance = float.PositiveInfinity };
-        foreach (Collider2D c in Query(layerMask))
+        var colliders = Query(layerMask).Where(c => queriesStartInColliders || !c.Contains(origin)).ToList();
+        for (float t = 0; t <= Mathf.Min(distance, 100); t += 0.01f)
         {
-            if (c.Contains(origin))
-            {
-                if (queriesStartInColliders)
-                    return new RaycastHit2D { collider = c, point = origin };
-                continue;
-            }
-            float enter = 0, exit = distance;
-            for (int axis = 0; axis < 2; axis++)
-            {
-                float o = axis == 0 ? origin.x : origin.y, d = axis == 0 ? direction.x : direction.y;
-                float min = axis == 0 ? c.Min.x : c.Min.y, max = axis == 0 ? c.Max.x : c.Max.y;
-                if (Mathf.Abs(d) < 1e-8f)
-                {
-                    if (o < min || o > max)
-                        exit = -1;
-                    continue;
-                }
-                float t1 = (min - o) / d, t2 = (max - o) / d;
-                enter = Mathf.Max(enter, Mathf.Min(t1, t2));
-                exit = Mathf.Min(exit, Mathf.Max(t1, t2));
-            }
-            if (enter <= exit && enter < best.distance)
-                best = new RaycastHit2D { collider = c, point = origin + direction * enter, distance = enter };
+            Collider2D hit = colliders.FirstOrDefault(c => c.Contains(origin + direction.normalized * t));
+            if (hit != null)
+                return new RaycastHit2D { collider = hit };
         }
-        return best;
+        return default;
     }
 }

@@ -65,11 +65,7 @@ public class Material : Object
     public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0;
 }
 
-public class Texture : Object
-{
-}
-
-public class RenderTexture : Texture
+public class RenderTexture : Object
 {
 }
 
@@ -83,9 +79,8 @@ public class GUISkin : Object
 
 public static class Graphics
 {
-    public static void Blit(Texture source, RenderTexture dest) { }
-    public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-    public static void DrawTexture(Rect screenRect, Texture texture) { }
+    public static void Blit(RenderTexture source, RenderTexture dest, Material mat = null) { }
+    public static void DrawTexture(Rect screenRect, RenderTexture texture) { }
 }
 
 public static class SystemInfo
@@ -102,7 +97,6 @@ public static class Gizmos
 
 public class Renderer : Component
 {
-    public bool enabled = true;
     public Material sharedMaterial;
 }
 
@@ -129,7 +123,6 @@ public class AnimationState
     public float time;
     public float length;
     public bool enabled;
-    public float normalizedTime { get { return time / length; } set { time = value * length; } }
 }
 
 // Plays clips in scaled time; a clip stops at its end.
@@ -141,15 +134,10 @@ public class Animation : Behaviour
 
     public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { length = clip.length };
 
-    public bool Play(string animation)
+    public void Play(string animation)
     {
-        AnimationState state = this[animation];
-        if (state != null)
-        {
-            state.time = 0;
-            state.enabled = true;
-        }
-        return state != null;
+        states[animation].time = 0;
+        states[animation].enabled = true;
     }
 
     public bool IsPlaying(string name) => this[name]?.enabled == true;
@@ -170,7 +158,6 @@ public class AudioSource : Behaviour
 {
     public float volume = 1;
     public bool isPlaying { get; private set; }
-    public void Play() => isPlaying = true;
     public void Pause() => isPlaying = false;
     public void UnPause() => isPlaying = true;
 }
