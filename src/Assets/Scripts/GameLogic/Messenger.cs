@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 public static class Messenger
@@ -15,7 +16,7 @@ public static class Messenger
         }
     }
 
-    private static readonly Dictionary<Events, List<Action>> handlers = new Dictionary<Events, List<Action>>();
+    private static readonly List<(Events eventType, object target, MethodInfo method)> handlers = new List<(Events, object, MethodInfo)>();
 
     public static void RegisterAll(object obj)
     {
@@ -23,32 +24,19 @@ public static class Messenger
         {
             foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                foreach (Handler handler in method.GetCustomAttributes(typeof(Handler), false))
-                {
-                    if (!handlers.ContainsKey(handler.eventType))
-                        handlers[handler.eventType] = new List<Action>();
-                    handlers[handler.eventType].Add((Action)Delegate.CreateDelegate(typeof(Action), obj, method));
-                }
+                foreach (Handler handler in method.GetCustomAttributes<Handler>())
+                    handlers.Add((handler.eventType, obj, method));
             }
         }
     }
 
     public static void Invoke(Events eventType)
     {
-        List<Action> list;
-        if (!handlers.TryGetValue(eventType, out list))
-            return;
-
-        list.RemoveAll(IsDead);
-        foreach (Action action in list.ToArray())
+        handlers.RemoveAll(h => h.target is UnityEngine.Object o && o == null);
+        foreach (var handler in handlers.Where(h => h.eventType == eventType).ToList())
         {
-            if (!IsDead(action))
-                action();
+            if (!(handler.target is UnityEngine.Object o && o == null))
+                handler.method.Invoke(handler.target, null);
         }
-    }
-
-    private static bool IsDead(Action action)
-    {
-        return action.Target is UnityEngine.Object && (UnityEngine.Object)action.Target == null;
     }
 }

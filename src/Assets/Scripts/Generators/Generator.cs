@@ -9,30 +9,17 @@ public enum ChunkType
     End
 }
 
-public class ChunkGrid
+public class ChunkGrid : Dictionary<Vector2Int, Chunk>
 {
-    private readonly Dictionary<Vector2Int, Chunk> cells = new Dictionary<Vector2Int, Chunk>();
+    public IEnumerable<Chunk> values { get { return Values; } }
 
-    public IEnumerable<Chunk> values { get { return cells.Values; } }
-    public RectInt bounds { get; private set; }
-
-    public bool Contains(Vector2Int cell)
+    public RectInt bounds
     {
-        return cells.ContainsKey(cell);
-    }
-
-    public void Add(Vector2Int cell, Chunk chunk)
-    {
-        Vector2Int min = cells.Count == 0 ? cell : Vector2Int.Min(bounds.min, cell);
-        Vector2Int max = cells.Count == 0 ? cell : Vector2Int.Max(bounds.max, cell);
-        bounds = new RectInt(min, max - min);
-        cells.Add(cell, chunk);
-    }
-
-    public void Clear()
-    {
-        cells.Clear();
-        bounds = new RectInt();
+        get
+        {
+            Vector2Int min = new Vector2Int(Keys.Min(c => c.x), Keys.Min(c => c.y));
+            return new RectInt(min, new Vector2Int(Keys.Max(c => c.x), Keys.Max(c => c.y)) - min);
+        }
     }
 }
 
@@ -56,7 +43,7 @@ public class Generator : MonoBehaviour
         Chunk last = AddChunk(cell, ChunkType.Start);
         for (int i = 1; i < chunkCount; i++)
         {
-            List<Vector2Int> free = directions.Select(d => cell + d).Where(c => !chunks.Contains(c)).ToList();
+            List<Vector2Int> free = directions.Select(d => cell + d).Where(c => !chunks.ContainsKey(c)).ToList();
             if (free.Count == 0)
             {
                 break;
