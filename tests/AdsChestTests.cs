@@ -1,17 +1,16 @@
-public class AdsChestTests
+public class AdsChestTests : Run
 {
     // Touch the chest and watch: coins play under Root; the chest hides until reloadTime plus one check.
     [Fact]
     public void WatchHidesThenReloads()
     {
-        Host.NewRun();
-        GameObject root = Host.Make("Root", 0, null, typeof(Root)).On();
-        AdsDialog dialog = Host.Make("AdsDialog", 0, null, typeof(AdsDialog)).Get<AdsDialog>();
-        GameObject chest = Host.Make("AdsChest", 0, null, typeof(BoxCollider2D), typeof(AdsChest));
+        GameObject root = Host.Make(0, null, typeof(Root)).On();
+        AdsDialog dialog = Host.Make(0, null, typeof(AdsDialog)).Get<AdsDialog>();
+        GameObject chest = Host.Make(0, null, typeof(BoxCollider2D), typeof(AdsChest));
         BoxCollider2D trigger = chest.Get<BoxCollider2D>();
         trigger.isTrigger = true;
-        GameObject content = Host.Make("Content", 0, chest.transform).On();
-        GameObject coins = Host.Make("Coins", 0, Host.Make("Prefabs").transform, typeof(ParticleSystem)).On();
+        GameObject content = Host.Make(0, chest.transform).On();
+        GameObject coins = Host.Make(0, Host.Make().transform, typeof(ParticleSystem)).On();
         chest.Get<AdsChest>().Set("reloadTime", 7f).Set("adsPanel", dialog).Set("content", content.transform).Set("coinsParticlePfb", coins.Get<ParticleSystem>());
         chest.On();
         Engine.Step();

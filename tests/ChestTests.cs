@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public class ChestTests
+public class ChestTests : Run
 {
     static Chest[] chests;
     static ChestDialog dialog;
@@ -12,19 +12,19 @@ public class ChestTests
     {
         Engine.RegisterScene("Level", () =>
         {
-            GameObject manager = Host.Make("GameManager", 0, null, typeof(GameManager));
+            GameObject manager = Host.Make(0, null, typeof(GameManager));
             for (int i = 0; i < 3; i++)
                 manager.Get<GameManager>().skins.Add(new SkinViewData { id = i, name = i.ToString(), preview = new GameObject() });
             manager.On();
-            GameObject dialogs = Host.Make("Dialogs", 0, null, typeof(DialogSystem));
-            GameObject view = Host.Make("ChestDialog", 0, dialogs.transform, typeof(Animation), typeof(Text), typeof(ChestDialog));
+            GameObject dialogs = Host.Make(0, null, typeof(DialogSystem));
+            GameObject view = Host.Make(0, dialogs.transform, typeof(Animation), typeof(Text), typeof(ChestDialog));
             view.Get<Animation>().AddClip(new AnimationClip { length = 1 }, "ChestDialog Open");
             dialog = view.Get<ChestDialog>().Set("animation", view.Get<Animation>()).Set("titleText", view.Get<Text>())
                 .Set("container", new GameObject("Container", typeof(RectTransform)).transform);
             dialogs.On();
             chests = Enumerable.Range(0, chestCount).Select(i =>
             {
-                GameObject chest = Host.Make("Chest", i * 5, null, typeof(BoxCollider2D), typeof(Chest));
+                GameObject chest = Host.Make(i * 5, null, typeof(BoxCollider2D), typeof(Chest));
                 chest.Get<BoxCollider2D>().isTrigger = true;
                 chest.Get<Chest>().Set("id", i).Set("content", chest.transform);
                 return chest.On().Get<Chest>();
@@ -46,7 +46,6 @@ public class ChestTests
     [Fact]
     public void ChestUnlocksSkin()
     {
-        Host.NewRun();
         LoadLevel(2);
         int skin = Touch(0);
         True(chests[0] == null);
@@ -65,7 +64,6 @@ public class ChestTests
     [Fact]
     public void EachSkinOnceThenChestsHide()
     {
-        Host.NewRun();
         LoadLevel(4);
         var skins = new HashSet<int>();
         for (int i = 0; i < 3; i++)

@@ -1,14 +1,13 @@
-public class CoinTests
+public class CoinTests : Run
 {
     // The player through two coins of the example's level: both gone, an effect at each, two coins mailed.
     [Fact]
     public void CoinsCollected()
     {
-        Host.NewRun();
         Program.BuildGenerator(7);
-        GameObject effect = Host.Make("CoinEffect", 0, Host.Make("Prefabs").transform, typeof(ParticleSystem), typeof(AutoDestroy)).On();
+        GameObject effect = Host.Make(0, Host.Make().transform, typeof(ParticleSystem), typeof(AutoDestroy)).On();
         effect.Get<AutoDestroy>().Set("delay", 1f);
-        Host.Make("Root", 0, null, typeof(Root), typeof(SceneEffects)).On().Get<SceneEffects>().Set("coinParticlePfb", effect.Get<ParticleSystem>());
+        Host.Make(0, null, typeof(Root), typeof(SceneEffects)).On().Get<SceneEffects>().Set("coinParticlePfb", effect.Get<ParticleSystem>());
         Transform player = Object.FindObjectOfType<PlayerHealth>().transform;
         player.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
         Coin[] coins = Object.FindObjectsOfType<Coin>().Take(2).ToArray();

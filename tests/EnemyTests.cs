@@ -1,4 +1,4 @@
-public class EnemyTests
+public class EnemyTests : Run
 {
     // Puts a body a distance ahead of the way the enemy faces.
     static void Ahead(GameObject body, Transform enemy, float distance) =>
@@ -8,15 +8,14 @@ public class EnemyTests
     [Fact]
     public void BadHeadPatrolsChasesKills()
     {
-        Host.NewRun();
         Host.Wall(-4, 0, 1, 2);
         Host.Wall(4, 0, 1, 2);
-        Transform camera = Host.Make("Camera", 0, null, typeof(CameraFollow)).On().transform;
+        Transform camera = Host.Make(0, null, typeof(CameraFollow)).On().transform;
         GameObject player = Host.Body(50, 1, typeof(PlayerHealth)).On();
         int deaths = 0;
         player.Get<PlayerHealth>().OnDie += () => deaths++;
         GameObject enemy = Host.Body(0, 4, typeof(ForwardChecker), typeof(FieldDetector), typeof(DamageDealer), typeof(ParticleSystem), typeof(BadHead), typeof(BadHeadParticles));
-        GameObject signal = Host.Make("Signal", 0, enemy.transform, typeof(Signal));
+        GameObject signal = Host.Make(0, enemy.transform, typeof(Signal));
         enemy.Get<BoxCollider2D>().isTrigger = true;
         enemy.Get<ForwardChecker>().obstacleMask = 1 << 3;
         enemy.Get<DamageDealer>().targetMask = enemy.Get<FieldDetector>().targetMask = 1 << 1;
@@ -46,11 +45,10 @@ public class EnemyTests
     [Fact]
     public void BadSliderPatrolsChases()
     {
-        Host.NewRun();
         Host.Wall(0, -1, 4, 1);
         GameObject player = Host.Body(50, 1).On();
         GameObject enemy = Host.Body(0, 4, typeof(HorizontalChecker), typeof(RayDetector), typeof(ForwardChecker), typeof(SpriteSwitcher), typeof(BadSlider));
-        GameObject signal = Host.Make("Signal", 0, enemy.transform, typeof(Signal));
+        GameObject signal = Host.Make(0, enemy.transform, typeof(Signal));
         enemy.Get<HorizontalChecker>().groundMask = enemy.Get<RayDetector>().obstacleMask = 1 << 3;
         enemy.Get<RayDetector>().targetMask = 1 << 1;
         Transform slider = enemy.On().transform;
@@ -72,9 +70,8 @@ public class EnemyTests
     [Fact]
     public void FieldDetectorViewAngleAndWalls()
     {
-        Host.NewRun();
         GameObject player = Host.Body(2, 1).On();
-        FieldDetector detector = Host.Make("Detector", 0, null, typeof(FieldDetector)).Get<FieldDetector>();
+        FieldDetector detector = Host.Make(0, null, typeof(FieldDetector)).Get<FieldDetector>();
         detector.targetMask = 1 << 1;
         detector.obstacleMask = 1 << 3;
         detector.gameObject.On();

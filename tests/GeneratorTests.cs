@@ -1,7 +1,7 @@
 using CreativeSpore.SuperTilemapEditor;
 using Cells = System.Collections.Generic.HashSet<UnityEngine.Vector2Int>;
 
-public class GeneratorTests
+public class GeneratorTests : Run
 {
     static readonly Vector2Int[] Sides = { new Vector2Int(1, 0), new Vector2Int(-1, 0), new Vector2Int(0, 1), new Vector2Int(0, -1) };
 
@@ -13,34 +13,35 @@ public class GeneratorTests
         {
             Vector2Int c = todo.Pop();
             if (open(c) && seen.Add(c))
-                foreach (Vector2Int side in Sides)
-                    todo.Push(c + side);
+                Sides.ToList().ForEach(side => todo.Push(c + side));
         }
         return seen;
     }
 
     static Cells Inside(RectInt r) => (from x in Enumerable.Range(r.x, r.width) from y in Enumerable.Range(r.y, r.height) select new Vector2Int(x, y)).ToHashSet();
 
-    static STETilemap Layer(GameObject group, string name) => Host.Make(name, 0, group.transform, typeof(STETilemap)).Get<STETilemap>();
+    static STETilemap Layer(GameObject group, string name)
+    {
+        GameObject layer = Host.Make(0, group.transform, typeof(STETilemap));
+        layer.name = name;
+        return layer.Get<STETilemap>();
+    }
 
-    // The example's level: rooms and connections open, walled and reachable; wires join the chunks; background
-    // elsewhere; lamps and coins apart, only on ground under air; one seed, one map.
+    // The example's level: rooms and connections open, walled, reachable; wires join the chunks; background elsewhere;
+    // lamps and coins apart, on ground under air; one seed, one map.
     [Fact]
     public void GeneratesLevel()
     {
-        Host.NewRun();
         Program.BuildGenerator(7);
         TilemapGenerator map = Object.FindObjectOfType<TilemapGenerator>();
         bool Has(string layer, Vector2Int c) => map.GetComponent<TilemapGroup>().FindTilemapByName(layer).GetTileData(c.x, c.y) != 0xFFFFFFFF;
-        STETilemap ground = map.GetComponent<TilemapGroup>().FindTilemapByName("Ground");
-        Cells all = Inside(new RectInt(ground.MinGridX, ground.MinGridY, ground.MaxGridX - ground.MinGridX, ground.MaxGridY - ground.MinGridY));
+        Cells all = Inside(map.chunks.values.Select(c => c.chunkBounds).Aggregate((a, b) => new RectInt(Vector2Int.Min(a.min, b.min), Vector2Int.Max(a.max, b.max) - Vector2Int.Min(a.min, b.min))));
         Chunk start = map.chunks.values.First(c => c.chunkType == ChunkType.Start);
         Cells open = Flood(start.roomBounds.min, c => !Has("Ground", c) && all.Contains(c));
         True(open.All(c => Sides.All(side => all.Contains(c + side))));
         Subset(open, map.chunks.values.Select(c => c.roomBounds).Concat(map.connections.Select(c => c.connectionBounds)).SelectMany(Inside).ToHashSet());
         Subset(Flood(start.wireConnection, c => Has("Wires", c)), map.chunks.values.Select(c => c.wireConnection).ToHashSet());
         True(all.All(c => Has("Ground", c) != Has("Background", c)));
-
         var lamps = all.Where(c => Has("Environment", c)).ToList();
         var coins = Object.FindObjectsOfType<Coin>().Select(c => new Vector2Int(Mathf.FloorToInt(c.transform.position.x), Mathf.FloorToInt(c.transform.position.y)));
         True(lamps.Any() && coins.Any() && !lamps.Intersect(coins).Any());
@@ -64,16 +65,15 @@ public class GeneratorTests
         All(generator.connections, c => Contains(c.end.position - c.start.position, Sides.Select(s => new Vector2Int(s.x * 12, s.y * 10))));
     }
 
-    // A pattern fits only where its condition matches the ground, off reserved rects, inside the area unless it oversteps.
+    // A pattern fits where its condition matches the ground, off reserved rects, inside the area unless it oversteps.
     [Fact]
     public void PatternFit()
     {
-        Host.NewRun();
-        GameObject map = Host.Make("Map", 0, null, typeof(TilemapGroup), typeof(PatternGenerator));
+        GameObject map = Host.Make(0, null, typeof(TilemapGroup), typeof(PatternGenerator));
         STETilemap ground = Layer(map, "Ground"), environment = Layer(map, "Environment");
         foreach (var (x, y) in new[] { (0, 0), (1, 0), (2, 0), (2, 1) })
             ground.SetTileData(x, y, 1);
-        GameObject lamp = Host.Make("Lamp", 0, null, typeof(TilemapGroup));
+        GameObject lamp = Host.Make(0, null, typeof(TilemapGroup));
         Layer(lamp, "Condition").SetTileData(0, 0, 1);
         Layer(lamp, "Environment").SetTileData(0, 1, 4);
         var pattern = new ChunkPattern { propability = 1, patterns = new[] { lamp.Get<TilemapGroup>() } };

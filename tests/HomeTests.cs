@@ -1,12 +1,11 @@
 using UnityEngine.UI;
 
-public class HomeTests
+public class HomeTests : Run
 {
     // The saved volumes apply, or the defaults without a save; the camera stands at the spawn point; a greeting shows.
     [Fact]
     public void HomeStarts()
     {
-        Host.NewRun();
         GameManager.Data.settings.music = 0.3f;
         GameManager.Data.settings.sound = 0.7f;
         GameManager.Instance.Save();

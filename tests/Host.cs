@@ -4,24 +4,28 @@ global using UnityEngine;
 global using Xunit;
 global using static Xunit.Assert;
 using System;
-using System.IO;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Builds objects as a scene file holds them: inactive until the test has set their fields.
-// Layers: 1 player, 2 items, 3 walls, 4 enemies.
+// Each test begins a new run of the program.
+public abstract class Run
+{
+    protected Run() => Host.NewRun();
+}
+
+// Builds objects as a scene file holds them: inactive until their fields are set. Layers: 1 player, 2 items, 3 walls, 4 enemies.
 static class Host
 {
     // A new run of the program: no objects, and a save folder of its own.
     public static void NewRun()
     {
         Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
     }
 
-    public static GameObject Make(string name, float x = 0, Transform parent = null, params Type[] components)
+    public static GameObject Make(float x = 0, Transform parent = null, params Type[] components)
     {
-        GameObject go = new GameObject(name);
+        GameObject go = new GameObject();
         go.SetActive(false);
         go.transform.SetParent(parent);
         go.transform.localPosition = new Vector3(x, 0);
@@ -33,7 +37,7 @@ static class Host
     // A moving body: a Rigidbody2D and a unit box.
     public static GameObject Body(float x, int layer, params Type[] components)
     {
-        GameObject go = Make("Body", x, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D) }.Concat(components).ToArray());
+        GameObject go = Make(x, null, components.Prepend(typeof(BoxCollider2D)).Prepend(typeof(Rigidbody2D)).ToArray());
         go.layer = layer;
         return go;
     }
@@ -48,10 +52,10 @@ static class Host
 
     public static BoxCollider2D Wall(float x, float y, float width, float height)
     {
-        GameObject go = Make("Wall", x, null, typeof(BoxCollider2D));
-        go.transform.position = new Vector3(x, y);
-        go.layer = 3;
-        go.Get<BoxCollider2D>().size = new Vector2(width, height);
-        return go.On().Get<BoxCollider2D>();
+        BoxCollider2D wall = Make(x, null, typeof(BoxCollider2D)).On().Get<BoxCollider2D>();
+        wall.transform.position = new Vector3(x, y);
+        wall.gameObject.layer = 3;
+        wall.size = new Vector2(width, height);
+        return wall;
     }
 }

@@ -1,14 +1,14 @@
 using Spine;
 using Spine.Unity;
 
-public class ItemTests
+public class ItemTests : Run
 {
     static Bone hand;
 
     static Hands Player()
     {
         GameObject player = Host.Body(0, 1, typeof(PlayerHealth), typeof(Hands));
-        SkeletonRenderer skeleton = Host.Make("Skeleton", 0, player.transform, typeof(SkeletonRenderer)).On().Get<SkeletonRenderer>();
+        SkeletonRenderer skeleton = Host.Make(0, player.transform, typeof(SkeletonRenderer)).On().Get<SkeletonRenderer>();
         skeleton.skeleton = new Skeleton { Bones = { (hand = new Bone("hand")) } };
         skeleton.valid = true;
         player.Get<Hands>().boneName = "hand";
@@ -33,7 +33,6 @@ public class ItemTests
     [Fact]
     public void HandsItemsMinesBomb()
     {
-        Host.NewRun();
         Hands hands = Player();
         int changes = 0;
         hands.OnHandsChanged += (held, type) => changes++;
@@ -45,7 +44,7 @@ public class ItemTests
         GameObject taken = Mine(29.6f, typeof(MineItem), 1 << 1).On();
         GameObject bomb = Mine(60, typeof(BombItem), 0);
         bomb.Get<FieldDetector>().enabled = false;
-        GameObject signal = Host.Make("Signal", 0, bomb.transform, typeof(Signal));
+        GameObject signal = Host.Make(0, bomb.transform, typeof(Signal));
         bomb.Get<BombItem>().Set("throwVelocity", new Vector2(5, 0)).detonationDelay = 1;
         bomb.On();
         GameObject near = Host.Body(51, 4, typeof(Enemy)).On();
@@ -86,7 +85,6 @@ public class ItemTests
     [Fact]
     public void NothingInReach()
     {
-        Host.NewRun();
         Hands hands = Player();
         hands.OnHandsChanged += (held, type) => Fail("changed");
         Host.Body(2, 2, typeof(ThrowableItem)).On();
@@ -98,7 +96,6 @@ public class ItemTests
     [Fact]
     public void ItemDroppedOnDeath()
     {
-        Host.NewRun();
         Hands hands = Player();
         GameObject item = Host.Body(0, 2, typeof(ThrowableItem)).On();
         hands.Action();

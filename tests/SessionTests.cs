@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public class SessionTests
+public class SessionTests : Run
 {
     class Listener : MonoBehaviour
     {
@@ -15,7 +15,6 @@ public class SessionTests
     [Fact]
     public void LevelSession()
     {
-        Host.NewRun();
         Engine.RegisterScene("Generator", () => Program.BuildGenerator(7));
         Mail.AddPackage("Generator", "LevelNumber", 3);
         Mail.AddPackage("Generator", "Complexity", 1);

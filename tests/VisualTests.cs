@@ -1,8 +1,8 @@
-public class VisualTests
+public class VisualTests : Run
 {
     static readonly Vector3 Point = new Vector3(0, 9);
 
-    static T Make<T>() where T : Component => Host.Make(typeof(T).Name, 0, null, typeof(T)).On().Get<T>();
+    static T Make<T>() where T : Component => Host.Make(0, null, typeof(T)).On().Get<T>();
 
     static bool Near(Component c, Vector3 p, float error = 0.01f) => Vector3.Distance(c.transform.position, p) < error;
 
@@ -10,7 +10,6 @@ public class VisualTests
     [Fact]
     public void CameraFollows()
     {
-        Host.NewRun();
         Rigidbody2D target = Make<Rigidbody2D>();
         target.velocity = new Vector2(1, 0);
         CameraFollow camera = Make<CameraFollow>();
@@ -38,7 +37,6 @@ public class VisualTests
     [Fact]
     public void CameraControlMovesAndShakes()
     {
-        Host.NewRun();
         CameraControl control = Make<CameraControl>();
         control.MainAxis = control.transform;
         control.ShakeAxis = new GameObject().transform;
@@ -58,9 +56,8 @@ public class VisualTests
     [Fact]
     public void DistortionFollowsSetting()
     {
-        Host.NewRun();
         GameManager.Data.settings.distortion = false;
-        GameObject go = Host.Make("Camera", 0, null, typeof(Distortion), typeof(DistortionController));
+        GameObject go = Host.Make(0, null, typeof(Distortion), typeof(DistortionController));
         Distortion distortion = go.Get<Distortion>();
         distortion.distortionShader = new Shader();
         distortion.distortionSettings = new DistortionSettings { aberrationIntensity = 2, vignetteIntensity = 3 };
@@ -77,7 +74,6 @@ public class VisualTests
     [Fact]
     public void AutoDestroyAfterDelay()
     {
-        Host.NewRun();
         AutoDestroy effect = Make<AutoDestroy>().Set("delay", 1f);
         Engine.Run(0.9f);
         True(effect);
