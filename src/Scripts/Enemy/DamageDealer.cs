@@ -17,26 +17,20 @@ public class DamageDealer : MonoBehaviour
 
     public void ApplyDamage(Rigidbody2D body)
     {
-        if (body == null)
-        {
-            return;
-        }
-
-        PlayerHealth player = body.GetComponent<PlayerHealth>();
-        Enemy enemy = body.GetComponent<Enemy>();
-        if (player != null)
+        PlayerHealth player = body ? body.GetComponent<PlayerHealth>() : null;
+        Enemy enemy = body ? body.GetComponent<Enemy>() : null;
+        if (player)
         {
             player.Die();
         }
-        else if (enemy != null)
+        else if (enemy)
         {
             enemy.Die();
         }
-        else
-        {
-            return;
-        }
 
-        OnDamageApplied();
+        if (player || enemy)
+        {
+            OnDamageApplied();
+        }
     }
 }

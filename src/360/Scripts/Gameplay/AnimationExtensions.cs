@@ -8,24 +8,16 @@ public static class AnimationExtensions
     {
         AnimationState state = animation[clipName];
         animation.Play(clipName);
-        if (useTimeScale)
+        while (useTimeScale ? animation.IsPlaying(clipName) : state.time < state.length)
         {
-            while (animation.IsPlaying(clipName))
-                yield return null;
-        }
-        else
-        {
-            float time = 0;
-            while (time < state.length)
+            yield return null;
+            if (!useTimeScale)
             {
-                yield return null;
-                time = Mathf.Min(time + Time.unscaledDeltaTime, state.length);
-                state.time = time;
+                state.time = Mathf.Min(state.time + Time.unscaledDeltaTime, state.length);
                 animation.Sample();
             }
         }
 
-        if (onComplete != null)
-            onComplete();
+        onComplete?.Invoke();
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class LocalizationService : ISSingleton<LocalizationService>
@@ -9,13 +10,8 @@ public class LocalizationService : ISSingleton<LocalizationService>
     {
         if (texts == null)
         {
-            texts = new Dictionary<string, string>();
-            foreach (string line in Resources.Load<TextAsset>("Localization").text.Split('\n'))
-            {
-                int separator = line.IndexOf('=');
-                if (separator > 0)
-                    texts[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Trim();
-            }
+            texts = Resources.Load<TextAsset>("Localization").text.Split('\n').Where(line => line.Contains('='))
+                .ToDictionary(line => line.Split('=')[0].Trim(), line => line.Split('=')[1].Trim());
         }
         return texts[key];
     }

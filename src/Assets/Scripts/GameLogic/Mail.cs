@@ -7,17 +7,12 @@ public static class Mail
 
     public static void AddPackage(string address, string key, object value)
     {
-        if (!boxes.ContainsKey(address))
-            boxes[address] = new Dictionary<string, object>();
+        boxes.TryAdd(address, new Dictionary<string, object>());
         boxes[address][key] = value;
     }
 
     public static T GetPackage<T>(string key, T defaultValue)
     {
-        Dictionary<string, object> box;
-        object value;
-        if (boxes.TryGetValue(SceneManager.GetActiveScene().name, out box) && box.TryGetValue(key, out value))
-            return (T)value;
-        return defaultValue;
+        return boxes.TryGetValue(SceneManager.GetActiveScene().name, out var box) && box.TryGetValue(key, out object value) ? (T)value : defaultValue;
     }
 }
