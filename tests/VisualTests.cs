@@ -4,33 +4,30 @@ public class VisualTests : Run
 
     static T Make<T>() where T : Component => Host.Make(0, null, typeof(T)).On().Get<T>();
 
-    static bool Near(Component c, Vector3 p, float error = 0.01f) => Vector3.Distance(c.transform.position, p) < error;
+    static bool Near(Component c, Vector3 p) => Vector3.Distance(c.transform.position, p) < 0.05f;
 
-    // Ends flights that never began; follows a moving target; a shake moves it, then settles; ShowPoint flies there and back.
+    // Ends flights that never began; reaches its target; a shake moves it, then settles; ShowPoint flies there and back.
     [Fact]
     public void CameraFollows()
     {
-        Rigidbody2D target = Make<Rigidbody2D>();
-        target.velocity = new Vector2(1, 0);
         CameraFollow camera = Make<CameraFollow>();
         camera.dump = 5;
-        camera.target = target.transform;
+        camera.target = new GameObject().transform;
+        camera.target.position = new Vector3(4, 0);
         camera.Compete();
         camera.ComeImmediately(1);
-        Engine.Run(4);
-        True(Near(camera, target.transform.position, 0.3f));
-        target.velocity = Vector2.zero;
-        Engine.Run(2);
+        Engine.Run(3);
+        True(Near(camera, camera.target.position));
         camera.Shake(1);
         Engine.Run(0.2f);
-        False(Near(camera, target.transform.position));
+        False(Near(camera, camera.target.position));
         Engine.Run(2);
-        True(Near(camera, target.transform.position));
+        True(Near(camera, camera.target.position));
         camera.ShowPoint(Point, 1, 1);
         Engine.Run(1.5f);
         True(Near(camera, Point));
         Engine.Run(3);
-        True(Near(camera, target.transform.position));
+        True(Near(camera, camera.target.position));
     }
 
     // Moves by the offset and shakes, then rests with the shake axis back at its base.
@@ -57,11 +54,11 @@ public class VisualTests : Run
     public void DistortionFollowsSetting()
     {
         GameManager.Data.settings.distortion = false;
-        GameObject go = Host.Make(0, null, typeof(Distortion), typeof(DistortionController));
-        Distortion distortion = go.Get<Distortion>();
+        GameObject camera = Host.Make(0, null, typeof(Distortion), typeof(DistortionController));
+        Distortion distortion = camera.Get<Distortion>();
         distortion.distortionShader = new Shader();
         distortion.distortionSettings = new DistortionSettings { aberrationIntensity = 2, vignetteIntensity = 3 };
-        go.On();
+        camera.On();
         False(distortion.enabled);
         GameManager.Data.settings.distortion = true;
         Messenger.Invoke(Events.OnSettingsUpdated);

@@ -138,8 +138,6 @@ public static class TweenExtensions
     // A tween never made (null) is left alone.
     public static void Kill(this Tween t, bool complete = false)
     {
-        if (t != null && complete && !t.killed)
-            t.Goto(t.time, t.Duration);
         if (t != null)
             t.killed = true;
     }

@@ -156,7 +156,7 @@ public static class Engine
             ActivationChanged(child.gameObject, was && child.gameObject.activeSelf);
     }
 
-    // A copy of original's object and its children, whose references inside the copied hierarchy point at the copies.
+    // A copy of original's object and its children; the copies' fields still point where the original's did.
     internal static T Clone<T>(T original, Transform parent, Action<Transform> place) where T : Object
     {
         GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -164,11 +164,6 @@ public static class Engine
         GameObject copy = Copy(source, map);
         copy.transform.SetParent(parent, false);
         place(copy.transform);
-        foreach (Component c in map.Values.OfType<Component>())
-        {
-            foreach (FieldInfo f in Fields(c.GetType()).Where(f => f.GetValue(c) is Object value && map.ContainsKey(value)))
-                f.SetValue(c, map[(Object)f.GetValue(c)]);
-        }
         copy.SetActive(source.activeSelf);
         return (T)map[original];
     }

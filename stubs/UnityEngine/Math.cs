@@ -13,9 +13,7 @@ public struct Vector2
     public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => a * d;
     public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
     public static bool operator ==(Vector2 a, Vector2 b) => (a - b).magnitude < 1e-5f;
     public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
@@ -47,7 +45,6 @@ public struct Vector3
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -62,13 +59,10 @@ public struct Vector2Int : System.IEquatable<Vector2Int>
     public static Vector2Int Max(Vector2Int a, Vector2Int b) => new Vector2Int(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
     public static Vector2Int operator +(Vector2Int a, Vector2Int b) => new Vector2Int(a.x + b.x, a.y + b.y);
     public static Vector2Int operator -(Vector2Int a, Vector2Int b) => new Vector2Int(a.x - b.x, a.y - b.y);
-    public static Vector2Int operator *(Vector2Int a, int d) => new Vector2Int(a.x * d, a.y * d);
     public static bool operator ==(Vector2Int a, Vector2Int b) => a.x == b.x && a.y == b.y;
     public static bool operator !=(Vector2Int a, Vector2Int b) => !(a == b);
     public static implicit operator Vector2(Vector2Int v) => new Vector2(v.x, v.y);
     public bool Equals(Vector2Int o) => this == o;
-    public override bool Equals(object o) => o is Vector2Int v && this == v;
-    public override int GetHashCode() => x * 73856093 ^ y * 19349663;
 }
 
 public struct RectInt
@@ -76,11 +70,8 @@ public struct RectInt
     public int x, y, width, height;
     public RectInt(int x, int y, int width, int height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     public RectInt(Vector2Int position, Vector2Int size) : this(position.x, position.y, size.x, size.y) { }
-    public int xMin => x;
-    public int yMin => y;
     public int xMax => x + width;
     public int yMax => y + height;
-    public Vector2Int position => new Vector2Int(x, y);
     public Vector2Int min => new Vector2Int(x, y);
     public Vector2Int max => new Vector2Int(xMax, yMax);
     public Vector2Int size => new Vector2Int(width, height);
@@ -111,7 +102,6 @@ public static class Mathf
     public static float Cos(float f) => (float)System.Math.Cos(f);
     public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
     public static float Abs(float f) => System.Math.Abs(f);
-    public static int Abs(int f) => System.Math.Abs(f);
     public static float Sign(float f) => f >= 0 ? 1 : -1;
     public static float Min(float a, float b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;

@@ -66,7 +66,6 @@ public class GameObject : Object
     public int layer;
     public bool activeSelf { get; private set; } = true;
     public Transform transform { get; private set; }
-    public GameObject gameObject => this;
 
     public GameObject() : this("New Game Object") { }
 
@@ -123,7 +122,6 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-    internal override bool IsDead => destroyed || gameObject == null || gameObject.destroyed;
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
     public T[] GetComponents<T>() => gameObject.GetComponents<T>();
