@@ -57,6 +57,8 @@ public static class Program
         generator.gameObject.AddComponent<PatternGenerator>();
         foreach (string layer in new[] { "Background", "Environment", "Wires", "Ground" })
             Add<STETilemap>(layer, generator.transform).gameObject.SetActive(true);
+        foreach (var patterns in typeof(TilemapGenerator).GetFields().Where(f => f.FieldType == typeof(ChunkPattern[])))
+            patterns.SetValue(generator, new ChunkPattern[0]);
         generator.Set("useSeed", true).Set("seed", seed).Set("groundId", Ground).Set("backgroundId", Background).Set("wiresId", Wires);
 
         GameObject prefabs = new GameObject("Prefabs");
@@ -90,13 +92,11 @@ public static class Program
         var coins = UnityEngine.Object.FindObjectsOfType<Coin>().Select(c => (Mathf.FloorToInt(c.transform.position.x), Mathf.FloorToInt(c.transform.position.y))).ToList();
         for (int y = ground.MaxGridY; y >= ground.MinGridY; y--)
         {
-            char[] row = new char[ground.MaxGridX - ground.MinGridX + 1];
-            for (int x = ground.MinGridX; x <= ground.MaxGridX; x++)
+            Console.WriteLine(string.Concat(Enumerable.Range(ground.MinGridX, ground.MaxGridX - ground.MinGridX + 1).Select(x =>
             {
                 bool Set(string layer) => map.FindTilemapByName(layer).GetTileData(x, y) != 0xFFFFFFFF;
-                row[x - ground.MinGridX] = coins.Contains((x, y)) ? 'o' : Set("Environment") ? 'E' : Set("Wires") ? '+' : Set("Ground") ? '#' : Set("Background") ? '.' : ' ';
-            }
-            Console.WriteLine(new string(row));
+                return coins.Contains((x, y)) ? 'o' : Set("Environment") ? 'E' : Set("Wires") ? '+' : Set("Ground") ? '#' : Set("Background") ? '.' : ' ';
+            })));
         }
     }
 

@@ -1,6 +1,5 @@
 public class AdsChestTests : Run
 {
-    // Touch the chest and watch: coins play under Root; the chest hides until reloadTime plus one check.
     [Fact]
     public void WatchHidesThenReloads()
     {

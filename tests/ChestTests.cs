@@ -7,7 +7,6 @@ public class ChestTests : Run
     static ChestDialog dialog;
     static GameObject player;
 
-    // A level with three skins to win and some chests; the player stands aside.
     static void LoadLevel(int chestCount)
     {
         Engine.RegisterScene("Level", () =>
@@ -41,8 +40,6 @@ public class ChestTests : Run
         return int.Parse(dialog.GetComponent<Text>().text);
     }
 
-    // The touched chest goes; the paused dialog gives a skin and plays its clip to the end; Resume goes on;
-    // in a new scene the skin is saved and the opened chest stays hidden.
     [Fact]
     public void ChestUnlocksSkin()
     {
@@ -60,7 +57,6 @@ public class ChestTests : Run
         True(chests[1].gameObject.activeSelf);
     }
 
-    // No skin is given twice; once all are open, every chest hides.
     [Fact]
     public void EachSkinOnceThenChestsHide()
     {

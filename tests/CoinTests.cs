@@ -1,6 +1,5 @@
 public class CoinTests : Run
 {
-    // The player through two coins of the example's level: both gone, an effect at each, two coins mailed.
     [Fact]
     public void CoinsCollected()
     {

@@ -1,10 +1,8 @@
 public class EnemyTests : Run
 {
-    // Puts a body a distance ahead of the way the enemy faces.
     static void Ahead(GameObject body, Transform enemy, float distance) =>
         body.transform.position = enemy.position + new Vector3(distance * enemy.localScale.x, 0);
 
-    // Turns at each wall; runs at a player in view and calms down inertiaTime after; its touch kills, with particles and a shake.
     [Fact]
     public void BadHeadPatrolsChasesKills()
     {
@@ -41,7 +39,6 @@ public class EnemyTests : Run
         True(enemy.Get<ParticleSystem>().isPlaying && camera.position != Vector3.zero);
     }
 
-    // Turns at both edges of its platform; a wall hides the player from its ray; then it runs at the player.
     [Fact]
     public void BadSliderPatrolsChases()
     {
@@ -66,7 +63,6 @@ public class EnemyTests : Run
         True(signal.activeSelf && Mathf.Abs(enemy.Get<Rigidbody2D>().velocity.x) > 4);
     }
 
-    // A target behind the detector's back, or behind a wall, is not seen.
     [Fact]
     public void FieldDetectorViewAngleAndWalls()
     {

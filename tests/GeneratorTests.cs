@@ -27,8 +27,6 @@ public class GeneratorTests : Run
         return layer.Get<STETilemap>();
     }
 
-    // The example's level: rooms and connections open, walled, reachable; wires join the chunks; background elsewhere;
-    // lamps and coins apart, on ground under air; one seed, one map.
     [Fact]
     public void GeneratesLevel()
     {
@@ -65,7 +63,6 @@ public class GeneratorTests : Run
         All(generator.connections, c => Contains(c.end.position - c.start.position, Sides.Select(s => new Vector2Int(s.x * 12, s.y * 10))));
     }
 
-    // A pattern fits where its condition matches the ground, off reserved rects, inside the area unless it oversteps.
     [Fact]
     public void PatternFit()
     {

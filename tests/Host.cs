@@ -16,7 +16,7 @@ public abstract class Run
 // Builds objects as a scene file holds them: inactive until their fields are set. Layers: 1 player, 2 items, 3 walls, 4 enemies.
 static class Host
 {
-    // A new run of the program: no objects, and a save folder of its own.
+    // No objects, and a save folder of its own.
     public static void NewRun()
     {
         Engine.Reset();
@@ -34,7 +34,6 @@ static class Host
         return go;
     }
 
-    // A moving body: a Rigidbody2D and a unit box.
     public static GameObject Body(float x, int layer, params Type[] components)
     {
         GameObject go = Make(x, null, components.Prepend(typeof(BoxCollider2D)).Prepend(typeof(Rigidbody2D)).ToArray());

@@ -9,14 +9,13 @@ public class ItemTests : Run
     {
         GameObject player = Host.Body(0, 1, typeof(PlayerHealth), typeof(Hands));
         SkeletonRenderer skeleton = Host.Make(0, player.transform, typeof(SkeletonRenderer)).On().Get<SkeletonRenderer>();
-        skeleton.skeleton = new Skeleton { Bones = { (hand = new Bone("hand")) } };
+        skeleton.skeleton = new Skeleton { Bones = { (hand = new Bone { Name = "hand" }) } };
         skeleton.valid = true;
         player.Get<Hands>().boneName = "hand";
         player.Get<Hands>().itemMask = 1 << 2;
         return player.On().Get<Hands>();
     }
 
-    // A mine item that detects targets; its blast reaches players and enemies, not through walls.
     static GameObject Mine(float x, System.Type item, int targets)
     {
         GameObject mine = Host.Body(x, 2, typeof(FieldDetector), typeof(DamageDealer), typeof(SpriteRenderer), typeof(ExplodingMine), item);
@@ -28,8 +27,6 @@ public class ItemTests : Run
 
     static void MoveTo(Component c, float x) => c.transform.position = new Vector3(x, 0);
 
-    // The held item follows the hand bone and the shield's hitbox is on only then; a mine blows up unless taken in time;
-    // a thrown bomb flies the way the player faces and kills the enemy in reach, not the one behind a wall.
     [Fact]
     public void HandsItemsMinesBomb()
     {
@@ -92,7 +89,6 @@ public class ItemTests : Run
         False(hands.hasItem);
     }
 
-    // A damage dealer's trigger kills the player, who drops the item held.
     [Fact]
     public void ItemDroppedOnDeath()
     {

@@ -11,7 +11,6 @@ public class SessionTests : Run
         private void Heard() => heard++;
     }
 
-    // The mailed level and complexity apply; the events are counted, mailed to PostLevel and saved.
     [Fact]
     public void LevelSession()
     {

@@ -6,7 +6,6 @@ public class VisualTests : Run
 
     static bool Near(Component c, Vector3 p) => Vector3.Distance(c.transform.position, p) < 0.05f;
 
-    // Ends flights that never began; reaches its target; a shake moves it, then settles; ShowPoint flies there and back.
     [Fact]
     public void CameraFollows()
     {
@@ -30,7 +29,6 @@ public class VisualTests : Run
         True(Near(camera, camera.target.position));
     }
 
-    // Moves by the offset and shakes, then rests with the shake axis back at its base.
     [Fact]
     public void CameraControlMovesAndShakes()
     {
@@ -49,7 +47,6 @@ public class VisualTests : Run
         False(control.enabled);
     }
 
-    // The saved setting switches the effect; switched on, its material gets the intensities.
     [Fact]
     public void DistortionFollowsSetting()
     {

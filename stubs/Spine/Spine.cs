@@ -5,12 +5,7 @@ namespace Spine;
 
 public class Bone
 {
-    public Bone(string name)
-    {
-        Name = name;
-    }
-
-    public string Name { get; }
+    public string Name;
     public float WorldX, WorldY;
 }
 

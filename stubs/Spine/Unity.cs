@@ -12,10 +12,7 @@ public class SkeletonRenderer : MonoBehaviour
     public event SkeletonRendererDelegate OnRebuild;
 }
 
-[System.AttributeUsage(System.AttributeTargets.Field)]
 public class SpineBone : System.Attribute
 {
-    public SpineBone(string startsWith = "", string dataField = "")
-    {
-    }
+    public SpineBone(string startsWith, string dataField) { }
 }

@@ -1,6 +1,5 @@
-// Stand-in for Super Tilemap Editor (CreativeSpore.SuperTilemapEditor): tilemaps as sparse grids of uint tile data
-// (cell size 1, 0xFFFFFFFF is the empty cell; a cell set empty still counts in the bounds) that draw nothing, grouped
-// under a TilemapGroup.
+// Stand-in for Super Tilemap Editor: tilemaps in a TilemapGroup as sparse grids of uint tile data that draw nothing
+// (cell size 1; 0xFFFFFFFF is the empty cell, and a cell set empty still counts in the bounds).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -28,18 +28,6 @@ public static class Engine
     static IEnumerable<FieldInfo> Fields(Type type) =>
         type == typeof(Object) ? new FieldInfo[0] : Fields(type.BaseType).Concat(type.GetFields(Members));
 
-    // As Unity's serializer does, a new component's serialized arrays are empty and its serializable classes made.
-    internal static void Deserialize(Component c)
-    {
-        foreach (FieldInfo f in Fields(c.GetType()).Where(f => f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField)))))
-        {
-            if (f.FieldType.IsArray)
-                f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-            else if (f.FieldType.IsSerializable && !f.FieldType.IsSubclassOf(typeof(Delegate)) && f.FieldType != typeof(string))
-                f.SetValue(c, Activator.CreateInstance(f.FieldType));
-        }
-    }
-
     public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
     public static void Run(float seconds, float deltaTime = 0.02f)

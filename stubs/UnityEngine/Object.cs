@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine's object model: Object (destroyed objects compare equal to null), GameObject, Component,
-// Transform, Behaviour and MonoBehaviour, with Instantiate, Destroy, Find and the coroutine and Invoke calls.
-// Engine.cs runs the messages; what is done here is what a script calls.
+// Stand-in for UnityEngine's object model: Object (a destroyed one equals null), GameObject, Component, Transform,
+// Behaviour and MonoBehaviour, with Instantiate, Destroy, Find, coroutines and Invoke. Engine.cs sends the messages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,10 +13,9 @@ public enum HideFlags { None, HideAndDontSave = 61 }
 public class Object
 {
     internal bool destroyed;
-    string objectName;
     public HideFlags hideFlags;
 
-    public virtual string name { get { return objectName; } set { objectName = value; } }
+    public virtual string name { get; set; }
 
     internal virtual bool IsDead => destroyed;
     internal object CloneMembers() => MemberwiseClone();
@@ -93,7 +91,6 @@ public class GameObject : Object
     {
         Component c = (Component)Activator.CreateInstance(type);
         c.gameObject = this;
-        Engine.Deserialize(c);
         components.Add(c);
         Engine.Activate(c);
         return c;
@@ -238,8 +235,8 @@ public class MonoBehaviour : Behaviour
     public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(c => c.target == this && c.name == methodName);
 }
 
-[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+public class SerializeField : Attribute { }
+public class HideInInspector : Attribute { }
 public abstract class PropertyAttribute : Attribute { }
 public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
 public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }

@@ -1,7 +1,5 @@
-// Stand-in for the rest of UnityEngine that the scripts call: Debug, Application, Resources (text assets read from
-// Assets/Resources beside the program), JsonUtility, and the parts that draw or play, which only keep a record,
-// since there is no renderer or sound device: Renderer, Material, Graphics, Gizmos, ParticleSystem, Animation and
-// AudioSource.
+// Stand-in for the rest of UnityEngine: Debug, Application, Resources (text read from Assets/Resources), JsonUtility,
+// and what draws or plays, which only keeps a record: Renderer, Material, Graphics, Gizmos, particles, Animation, audio.
 using System;
 using System.Collections.Generic;
 using System.IO;

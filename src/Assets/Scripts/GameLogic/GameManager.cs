@@ -18,10 +18,7 @@ public class GameManager : ISSingleton<GameManager>
         }
     }
 
-    private static string FilePath
-    {
-        get { return Path.Combine(Application.persistentDataPath, "PlayerData.json"); }
-    }
+    private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerData.json");
 
     private static PlayerData Load()
     {

@@ -31,3 +31,11 @@ public class PlayerData
         return openedChests.Contains(id);
     }
 }
+
+[Serializable]
+public class Settings
+{
+    public float music = 1;
+    public float sound = 1;
+    public bool distortion = true;
+}

@@ -7,13 +7,11 @@ public class SoundManager : ISSingleton<SoundManager>
 
     public float globalMusicVolume
     {
-        get { return GetSource(AudioType.Music).volume; }
         set { GetSource(AudioType.Music).volume = value; }
     }
 
     public float globalSoundsVolume
     {
-        get { return GetSource(AudioType.Sound).volume; }
         set { GetSource(AudioType.Sound).volume = value; }
     }
 

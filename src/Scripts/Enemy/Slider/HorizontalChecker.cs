@@ -6,20 +6,9 @@ public class HorizontalChecker : MonoBehaviour
     public float halfWidth = 0.5f;
     public float distance = 0.6f;
 
-    public bool left
-    {
-        get { return Hit(-1); }
-    }
-
-    public bool any
-    {
-        get { return Hit(-1) || Hit(0) || Hit(1); }
-    }
-
-    public bool all
-    {
-        get { return Hit(-1) && Hit(0) && Hit(1); }
-    }
+    public bool left => Hit(-1);
+    public bool any => Hit(-1) || Hit(0) || Hit(1);
+    public bool all => Hit(-1) && Hit(0) && Hit(1);
 
     private bool Hit(float side)
     {
