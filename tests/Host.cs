@@ -13,6 +13,19 @@ public abstract class Run
     protected Run() => Host.NewRun();
 }
 
+// Counts the enemies that died.
+class Listener : MonoBehaviour
+{
+    public int heard;
+
+    public static Listener Make() => Host.Make(0, null, typeof(Listener)).On().Get<Listener>();
+
+    private void Awake() => Messenger.RegisterAll(this);
+
+    [Messenger.Handler(Events.OnEnemyDied)]
+    private void Heard() => heard++;
+}
+
 // Builds objects as a scene file holds them: inactive until their fields are set. Layers: 1 player, 2 items, 3 walls, 4 enemies.
 static class Host
 {

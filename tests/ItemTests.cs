@@ -33,6 +33,7 @@ public class ItemTests : Run
         Hands hands = Player();
         int changes = 0;
         hands.OnHandsChanged += (held, type) => changes++;
+        Listener deaths = Listener.Make();
         GameObject shield = Host.Body(0, 2, typeof(Shield));
         BoxCollider2D hitbox = shield.Get<Shield>().hitbox = shield.AddComponent<BoxCollider2D>();
         hitbox.enabled = false;
@@ -75,7 +76,7 @@ public class ItemTests : Run
         True(bomb.transform.position.x < 56 && signal.activeSelf);
         Engine.Run(0.6f);
         False(bomb || near);
-        True(covered);
+        True(covered && deaths.heard == 1);
         Equal(6, changes);
     }
 

@@ -3,14 +3,6 @@ using UnityEngine.UI;
 
 public class SessionTests : Run
 {
-    class Listener : MonoBehaviour
-    {
-        public int heard;
-
-        [Messenger.Handler(Events.OnUIUpdated)]
-        private void Heard() => heard++;
-    }
-
     [Fact]
     public void LevelSession()
     {
@@ -33,11 +25,10 @@ public class SessionTests : Run
     [Fact]
     public void MessengerCallsPrivateHandlersOfLiveObjectsOnly()
     {
-        Listener listener = new GameObject().AddComponent<Listener>();
-        Messenger.RegisterAll(listener);
-        Messenger.Invoke(Events.OnUIUpdated);
+        Listener listener = Listener.Make();
+        Messenger.Invoke(Events.OnEnemyDied);
         Object.DestroyImmediate(listener.gameObject);
-        Messenger.Invoke(Events.OnUIUpdated);
+        Messenger.Invoke(Events.OnEnemyDied);
         Equal(1, listener.heard);
     }
 
