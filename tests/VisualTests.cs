@@ -22,11 +22,16 @@ public class VisualTests : Run
         False(Near(camera, camera.target.position));
         Engine.Run(2);
         True(Near(camera, camera.target.position));
+        camera.offset = Vector3.one;
         camera.ShowPoint(Point, 1, 1);
         Engine.Run(1.5f);
         True(Near(camera, Point));
-        Engine.Run(3);
-        True(Near(camera, camera.target.position));
+        Engine.Run(1.55f);
+        True(Near(camera, camera.target.position + camera.offset));
+        camera.ShowPoint(Point, 1, 1);
+        camera.ComeImmediately(1);
+        Engine.Run(1.05f);
+        True(Near(camera, camera.target.position + camera.offset));
     }
 
     [Fact]

@@ -90,7 +90,7 @@ public class CameraFollow : SceneSingleton<CameraFollow>
         observer = DOTween.Sequence()
             .Append(transform.DOMove(pos, flyTime).SetEase(Ease.InOutQuad))
             .AppendInterval(stayTime)
-            .Append(transform.DOMove(targetPosition, flyTime).SetEase(Ease.InOutQuad))
+            .Append(transform.DOMove(targetPosition + offset, flyTime).SetEase(Ease.InOutQuad))
             .AppendCallback(() =>
             {
                 isLocked = false;
@@ -101,7 +101,7 @@ public class CameraFollow : SceneSingleton<CameraFollow>
     {
         observer.Kill(false);
 
-        transform.DOMove(targetPosition, flyTime).SetEase(Ease.InOutQuad);
+        transform.DOMove(targetPosition + offset, flyTime).SetEase(Ease.InOutQuad);
     }
 
     public void SetTargetWithAnimation(Transform nextTarget, float flyTime)
