@@ -13,7 +13,7 @@ public class VisualTests : Run
         camera.dump = 5;
         camera.target = new GameObject().transform;
         camera.target.position = new Vector3(4, 0);
-        camera.Compete();
+        camera.Complete();
         camera.ComeImmediately(1);
         Engine.Run(3);
         True(Near(camera, camera.target.position));

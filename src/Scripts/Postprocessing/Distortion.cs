@@ -31,17 +31,17 @@ public class Distortion : MonoBehaviour
         }
     }
 
-    void OnRenderImage(RenderTexture srcText, RenderTexture destText)
+    void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
         if (distortionShader != null)
         {
             material.SetFloat("_AberrationIntensity", distortionSettings.aberrationIntensity);
             material.SetFloat("_VignetteIntensity", distortionSettings.vignetteIntensity);
-            Graphics.Blit(srcText, destText, material);
+            Graphics.Blit(source, destination, material);
         }
         else
         {
-            Graphics.Blit(srcText, destText);
+            Graphics.Blit(source, destination);
         }
     }
 

@@ -116,7 +116,7 @@ public class CameraFollow : SceneSingleton<CameraFollow>
             });
     }
 
-    public void Compete()
+    public void Complete()
     {
         observer.Kill(false);
         isLocked = false;

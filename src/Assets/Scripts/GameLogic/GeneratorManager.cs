@@ -31,7 +31,7 @@ public class GeneratorManager : MonoBehaviour
     }
 
     [Messenger.Handler(Events.OnPlayerDied)]
-    void OnPlayerRespawned()
+    void OnPlayerDied()
     {
         deaths++;
     }

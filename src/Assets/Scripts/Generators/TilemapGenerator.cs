@@ -81,12 +81,12 @@ public class TilemapGenerator : Generator
 
         DrawPatternsOnMapArea(mapCleaners, null, true, false);
         DrawPatternsOnChunkArea(chunkEnemies, null, true, false);
-        List<RectInt> reservedIons = new List<RectInt>();
-        DrawPatternsOnRoomArea(roomEnvironment, reservedIons, true, false);
-        DrawEnvironment(chunkEnvironment, reservedIons, true, false);
+        List<RectInt> reservedAreas = new List<RectInt>();
+        DrawPatternsOnRoomArea(roomEnvironment, reservedAreas, true, false);
+        DrawEnvironment(chunkEnvironment, reservedAreas, true, false);
         DrawWires();
         DrawPatternsOnMapArea(mapWires, null, true, false);
-        DrawPatternsOnMapArea(mapCoins, reservedIons, true, false);
+        DrawPatternsOnMapArea(mapCoins, reservedAreas, true, false);
 
 
         FillBackground();
