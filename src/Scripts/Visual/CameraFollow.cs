@@ -80,8 +80,7 @@ public class CameraFollow : SceneSingleton<CameraFollow>
         float t = time / frequency;
         float x = Mathf.PerlinNoise(t / 2, t) - 0.5f;
         float y = Mathf.PerlinNoise(t, t / 2) - 0.5f;
-        Vector2 offset = new Vector2(x, y) * amplitude * (currentTime / shakeTime);
-        return offset;
+        return new Vector2(x, y) * amplitude * (currentTime / shakeTime);
     }
 
     public void ShowPoint(Vector3 pos, float flyTime, float stayTime)

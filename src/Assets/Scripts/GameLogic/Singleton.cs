@@ -26,7 +26,7 @@ public abstract class ISSingleton<T> : MonoBehaviour where T : ISSingleton<T>
                     var obj = Resources.Load(typeof(T).ToString(), typeof(GameObject));
                     if (obj != null)
                     {
-                        go = Instantiate((GameObject)Resources.Load(typeof(T).ToString(), typeof(GameObject)));
+                        go = Instantiate((GameObject)obj);
                         _instance = go.GetComponent<T>();
                     }
                     else

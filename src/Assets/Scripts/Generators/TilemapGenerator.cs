@@ -188,7 +188,7 @@ public class TilemapGenerator : Generator
                 continue;
             }
 
-            RectInt areaToDraw = (CalculateMapBounds()).Expand(pattern.expand);
+            RectInt areaToDraw = CalculateMapBounds().Expand(pattern.expand);
             patternGenerator.FindAndApplyPatternsOnArea(areaToDraw, pattern, tilemapGroup, reserved, shuffle, overstep);
 
         }
@@ -315,19 +315,19 @@ public class TilemapGenerator : Generator
         Vector2Int top = new Vector2Int(cur.x, cur.y + 1);
         Vector2Int bot = new Vector2Int(cur.x, cur.y - 1);
 
-        if (left != last && Tileset.GetBrushIdFromTileData(wires.GetTileData((Vector2)left)) == wiresId)
+        if (left != last && Tileset.GetBrushIdFromTileData(wires.GetTileData(left)) == wiresId)
         {
             result = true;
         }
-        if (right != last && Tileset.GetBrushIdFromTileData(wires.GetTileData((Vector2)right)) == wiresId)
+        if (right != last && Tileset.GetBrushIdFromTileData(wires.GetTileData(right)) == wiresId)
         {
             result = true;
         }
-        if (top != last && Tileset.GetBrushIdFromTileData(wires.GetTileData((Vector2)top)) == wiresId)
+        if (top != last && Tileset.GetBrushIdFromTileData(wires.GetTileData(top)) == wiresId)
         {
             result = true;
         }
-        if (bot != last && Tileset.GetBrushIdFromTileData(wires.GetTileData((Vector2)bot)) == wiresId)
+        if (bot != last && Tileset.GetBrushIdFromTileData(wires.GetTileData(bot)) == wiresId)
         {
             result = true;
         }
@@ -338,9 +338,6 @@ public class TilemapGenerator : Generator
     {
 
         RectInt bounds = chunks.bounds;
-
-        int chunkWidth = this.chunkWidth;
-        int chunkHeight = this.chunkHeight;
 
         TileData groundData = new TileData { brushId = groundId };
         STETilemap ground = tilemapGroup.FindTilemapByName(groundLayerName);

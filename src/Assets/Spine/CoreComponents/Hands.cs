@@ -89,7 +89,7 @@ public class Hands : MonoBehaviour
         {
             return;
         }
-        item.OnTake(skeletonTransform.transform);
+        item.OnTake(skeletonTransform);
         hasItem = true;
         OnHandsChanged(true, item.type);
     }
